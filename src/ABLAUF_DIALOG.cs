@@ -60,6 +60,8 @@ namespace CLS
             Schalter(Leerfeldpunkt_CheckBox, CLIFES_MENUE_TEXTE.MenueTexte[Sprache, 18], 230, delegate { CLSGlobals.Leerfeldpunkt = Leerfeldpunkt_CheckBox.Checked; });
             Schalter(Sound_Bewegung_CheckBox, CLIFES_MENUE_TEXTE.MenueTexte[Sprache, 19], 260, delegate { CLSGlobals.Sound_Bewegung = Sound_Bewegung_CheckBox.Checked; });
 
+            // die Liste muss schon vor dem ersten Zeigen stehen (Gen_Datei, Klangdatei)
+            LoadHandler(this, EventArgs.Empty);
             Load += LoadHandler;
             // Schließen versteckt den Dialog nur
             FormClosing += delegate(object sender, FormClosingEventArgs e)

@@ -48,9 +48,10 @@ namespace CLS
             BGlobals.HSProps.Dock = DockStyle.Bottom;
             // ein Klick auf die Leiste bewegt um FensterGr (Rollbalken), der Wert folgt MatrAusgNp
             BGlobals.VSProps.LargeChange = BGlobals.HSProps.LargeChange = 1;
+            // die Rollbalken liegen in der Zeichenfläche, so ändert ihr Ein- und Ausblenden nicht deren Größe
             Controls.Add(BGlobals.FormPanel);
-            Controls.Add(BGlobals.VSProps);
-            Controls.Add(BGlobals.HSProps);
+            BGlobals.FormPanel.Controls.Add(BGlobals.VSProps);
+            BGlobals.FormPanel.Controls.Add(BGlobals.HSProps);
             Menue_Init();
 
             BGlobals.FormPanel.Paint += delegate(object sender, PaintEventArgs e)
