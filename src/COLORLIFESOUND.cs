@@ -28,7 +28,7 @@ namespace CLS
             BGlobals = new BASIS_GLOBALS(this);
             BGlobals.StBar = StBar;
             CLSGlobals = new CLIFES_GLOBALS(this, BGlobals);
-            CLSGlobals.ProgOrdnerpfad = Path.GetDirectoryName(typeof(COLORLIFESOUND).Assembly.Location);
+            CLSGlobals.ProgOrdnerpfad = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             if (args.Length > 0)
             {
                 // die übergebene Datei prüft Programm_Init_Kontrolle

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
-using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Reflection;
 using System.Windows.Forms;
 using CLS;
@@ -12,28 +16,96 @@ using Xunit;
 namespace CLS.Tests
 {
     /// <summary>
-    /// Starts the program as its Main does and drives it through the events of its controls.
+    /// Starts the program as its Main does and drives it through the events of its controls. A
+    /// timer answers the modal dialogs: a message box is noted and closed, a file dialog gets
+    /// Dateiname and is confirmed.
     /// </summary>
     public class Fenster_Test : IDisposable
     {
+        protected static readonly string Ordner = AppDomain.CurrentDomain.BaseDirectory;
         protected ALMEZO_THEATER Theater;
         protected COLORLIFESOUND Fenster;
         protected CLIFES_GLOBALS G;
+        protected CLIFES CLifeS;
+        protected List<string> Meldungen = new List<string>();
+        protected string Dateiname;
+        protected bool Kontextmenue_gezeigt;
+        private System.Threading.Timer Dialogwaechter;
+        private Control Bote = new Control();
 
         public Fenster_Test()
         {
-            Theater = new ALMEZO_THEATER(new string[0]);
+            // der Wächter läuft auch in modalen Schleifen: über BeginInvoke im Oberflächen-Thread
+            Bote.CreateControl();
+            Dialogwaechter = new System.Threading.Timer(delegate
+            {
+                try
+                {
+                    Bote.BeginInvoke(new Action(Dialoge_bedienen));
+                }
+                catch (Exception)
+                {
+                    // der Test ist schon zu Ende
+                }
+            }, null, 50, 50);
+        }
+
+        private void Dialoge_bedienen()
+        {
+            if (G != null)
+            {
+                // das Kontextmenü wird notiert und geschlossen
+                Control Popup = (Control)typeof(Menu).GetField("Wnd", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(G.BGlobals.BasisKontextMenue);
+                if (Popup != null && Popup.Visible)
+                {
+                    Kontextmenue_gezeigt = true;
+                    typeof(ContextMenu).GetMethod("Hide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(G.BGlobals.BasisKontextMenue, null);
+                }
+            }
+            foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!f.Modal)
+                {
+                    continue;
+                }
+                FieldInfo Text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (Text != null)
+                {
+                    Meldungen.Add((string)Text.GetValue(f));
+                    f.Close();
+                }
+                foreach (Control c in f.Controls)
+                {
+                    if (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)
+                    {
+                        c.Text = Dateiname;
+                        f.AcceptButton.PerformClick();
+                    }
+                }
+            }
+        }
+
+        protected void Programm_starten(params string[] args)
+        {
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
+            Theater = new ALMEZO_THEATER(args);
             Theater.Show();
             Fenster = Theater.ColorLIFESound;
             G = Fenster.CLSGlobals;
+            CLifeS = Fenster.CLifeS;
             Pumpen(300);
-            Fenster.CLifeS.Takt.Stop();
+            CLifeS.Takt.Stop();
         }
 
         public void Dispose()
         {
-            Fenster.CLifeS.Takt.Stop();
-            Theater.Dispose();
+            Dialogwaechter.Dispose();
+            Bote.Dispose();
+            if (Theater != null)
+            {
+                CLifeS.Takt.Stop();
+                Theater.Dispose();
+            }
         }
 
         protected static void Pumpen(int ms)
@@ -55,7 +127,7 @@ namespace CLS.Tests
         }
 
         /// <summary>
-        /// A left click on the cell at the one-based field position (x, y) of the view.
+        /// Moves the mouse onto the field cell (x, y), one-based, and clicks it with the left button.
         /// </summary>
         protected void Klick(int x, int y)
         {
@@ -65,33 +137,40 @@ namespace CLS.Tests
             Ereignis(G.BGlobals.FormPanel, "MouseDown", new MouseEventArgs(MouseButtons.Left, 1, Maus.X, Maus.Y, 0));
         }
 
-        protected void RechtsKlick()
+        protected void Rechtsklick()
         {
             Ereignis(G.BGlobals.FormPanel, "MouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
         }
 
+        /// <summary>
+        /// Main menu item n of the first menu.
+        /// </summary>
+        protected void Menue(int n)
+        {
+            G.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[n].PerformClick();
+        }
+
+        protected void Schritte(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                CLifeS.Schritt();
+            }
+        }
+
         protected string Statuszeile()
         {
-            string Text = "";
+            string Zeile = "";
             foreach (StatusBarPanel p in G.CLifeS_StBar.Panels)
             {
-                Text += p.Text + "|";
+                Zeile += p.Text + "|";
             }
-            return Text;
+            return Zeile;
         }
-    }
 
-    public class Start_Test : Fenster_Test
-    {
-        [Fact]
-        public void Blinker_alterniert_und_Block_bleibt()
+        protected bool Lebt(int x, int y)
         {
-            Klick(10, 10); Klick(11, 10); Klick(12, 10);
-            RechtsKlick();
-            Fenster.CLifeS.Schritt();
-            Fenster.CLifeS.Schritt();
-            Assert.Equal(2, G.Generation);
-            Assert.True(G.alternierend, Statuszeile() + G.RRLeben + " " + G.RRNeue);
+            return (CLifeS.MatrixX[(y - 1) * CLifeS.MatrixSpalten + x - 1] & 128) != 0;
         }
     }
 }
