@@ -32,6 +32,7 @@ namespace CLS.Tests
         protected bool Kontextmenue_gezeigt;
         private System.Threading.Timer Dialogwaechter;
         private Control Bote = new Control();
+        private bool Beendet;
 
         public Fenster_Test()
         {
@@ -52,6 +53,10 @@ namespace CLS.Tests
 
         private void Dialoge_bedienen()
         {
+            if (Beendet)
+            {
+                return;
+            }
             if (G != null)
             {
                 // das Kontextmenü wird notiert und geschlossen
@@ -99,6 +104,7 @@ namespace CLS.Tests
 
         public void Dispose()
         {
+            Beendet = true;
             Dialogwaechter.Dispose();
             Bote.Dispose();
             if (Theater != null)
