@@ -76,8 +76,9 @@ namespace CLS.Tests
                 FieldInfo Text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 if (Text != null)
                 {
+                    // der erste Knopf: OK, beim Überschreiben Ja
                     Meldungen.Add((string)Text.GetValue(f));
-                    f.Close();
+                    ((Button[])f.GetType().GetField("buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f))[0].PerformClick();
                 }
                 foreach (Control c in f.Controls)
                 {
