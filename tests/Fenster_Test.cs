@@ -103,7 +103,7 @@ namespace CLS.Tests
             CLifeS.Takt.Stop();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Beendet = true;
             Dialogwaechter.Dispose();
