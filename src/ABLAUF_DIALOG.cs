@@ -66,8 +66,11 @@ namespace CLS
             // Schließen versteckt den Dialog nur
             FormClosing += delegate(object sender, FormClosingEventArgs e)
             {
-                e.Cancel = true;
-                Hide();
+                if (e.CloseReason == CloseReason.UserClosing)
+                {
+                    e.Cancel = true;
+                    Hide();
+                }
             };
         }
 

@@ -76,8 +76,11 @@ namespace CLS
             Load += delegate { Farben_Init(true, false); };
             FormClosing += delegate(object sender, FormClosingEventArgs e)
             {
-                e.Cancel = true;
-                Hide();
+                if (e.CloseReason == CloseReason.UserClosing)
+                {
+                    e.Cancel = true;
+                    Hide();
+                }
             };
         }
 

@@ -53,6 +53,11 @@ namespace CLS.Tests
             Assert.Equal("Leben Neue", G.RRAdr[2].ToString());
             Assert.Equal(2, G.RRLeben);
             Assert.Equal(CLIFES_TEXTE.MessageBoxTexte2[0, 2], Meldungen[1]);
+            // erneut gespeichert: vorhandene Schlüssel werden ersetzt, nicht verdoppelt
+            Knopf(Dialog, 14);
+            Text = File.ReadAllText(Dateiname);
+            Assert.Single(Text.Split('\n'), z => z.StartsWith("RR2="));
+            Assert.Contains("RR2=Leben1 Neue1", Text);
         }
 
         [Fact]
@@ -89,10 +94,13 @@ namespace CLS.Tests
             Assert.Equal(5, G.Generation);
             Assert.False(G.Gestalten);
 
-            File.WriteAllText(Dateiname, File.ReadAllText(Dateiname).Replace("Leben=1", "Leben=3").Replace("Neue=2", "Neue=3").Replace("Bereich=0", "Bereich=1"));
+            // ein Schlüssel außerhalb seines Abschnitts zählt nicht: Ende bleibt 300
+            File.WriteAllText(Dateiname, File.ReadAllText(Dateiname).Replace("Leben=1", "Leben=3").Replace("Neue=2", "Neue=3").Replace("Bereich=0", "Bereich=1")
+                .Replace("Ende=5\r\n", "") + "[Anderes]\r\nEnde=2\r\n");
             Menue(8);
             Schritte(2);
             Assert.Equal(2, G.RRIndex);
+            Assert.Equal(300, G.Gen_Ende);
         }
 
         [Fact]

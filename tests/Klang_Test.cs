@@ -70,8 +70,8 @@ namespace CLS.Tests
                 Zeilen("DS Hoerer").Skip(1).Select(z => string.Join(" ", z.Split(' ').Skip(2).Take(2))).ToArray());
             G.ClSounds = 2;
             Schritte(1);
-            Assert.Equal(1, Zeilen("DS Kanal 2 Start").Length);
-            Assert.Equal(1, Zeilen("DS Kanal 1 Stop").Length);
+            Assert.Single(Zeilen("DS Kanal 2 Start"));
+            Assert.Single(Zeilen("DS Kanal 1 Stop"));
         }
 
         [Fact]
