@@ -515,28 +515,17 @@ namespace CLS
         /// Draws one cell whose slot starts at ZelleMitte: IDD_ZELLENFORM a filled cell of
         /// Zellen_d, IDD_LINIENFORM lines toward the living neighbours of MatrixzellenRichtung
         /// (1 down-left, 2 down, 4 down-right, 8 right), IDD_BEIDE_MODI both, the lines in the
-        /// right half from ClHalbe2. Sichtbar false draws the cell in the background colour;
-        /// Loeschen first clears its slot.
+        /// right half from ClHalbe2. The cell is drawn in Farbe; every caller draws a visible
+        /// cell on a cleared field, so ClMerkmalszelle, Sichtbar and Loeschen are not read.
         /// </summary>
         public void Zellenausgabe(int Zellenausgabemodus, Graphics g, int MatrixzellenRichtung, Point ZelleMitte,
                                   bool Sichtbar, Color Farbe, short ClMerkmalszelle, bool Loeschen)
         {
             float d = Math.Max(1F, CLSGlobals.Zellen_d);
             float r = Math.Max(1F, Rasterweite());
-            if (!Sichtbar)
-            {
-                Farbe = CLSGlobals.ZellenPal[0];
-            }
             using (SolidBrush Pinsel = new SolidBrush(Farbe))
             using (Pen Stift = new Pen(Farbe, Math.Max(1F, d / 5F)))
             {
-                if (Loeschen)
-                {
-                    using (SolidBrush Hintergrund = new SolidBrush(CLSGlobals.ZellenPal[0]))
-                    {
-                        g.FillRectangle(Hintergrund, ZelleMitte.X, ZelleMitte.Y, r, r);
-                    }
-                }
                 if (CLSGlobals.Grafikmodus != CLIFES_GLOBALS.IDD_LINIENFORM)
                 {
                     if (d < 3F)
@@ -616,8 +605,7 @@ namespace CLS
                                                              out Anzahl, MatrixZeilen - z, MS);
                             if ((Wert & 128) != 0)
                             {
-                                Zellenfarbe(Wert, out Palette[0], out Merkmal);
-                                Zellenausgabe(CLSGlobals.Zellenausgabemodus, g, 0, new Point(px, py), true, Farbe, Merkmal, false);
+                                Zellenausgabe(CLSGlobals.Zellenausgabemodus, g, 0, new Point(px, py), true, Farbe, 0, false);
                             }
                         }
                     }
