@@ -208,8 +208,8 @@ namespace CLS
         }
 
         /// <summary>
-        /// One step of the run: the start of a loaded design, then either one sweep step while a
-        /// sweep is on, or Schrittweite generations, drawn once, and a new sweep while sound is on.
+        /// One step of the run: the start of a loaded design, then either sweep steps for the
+        /// time of one tick while a sweep is on, or Schrittweite generations, drawn once, and a new sweep while sound is on.
         /// </summary>
         public void Schritt()
         {
@@ -226,7 +226,12 @@ namespace CLS
                 }
                 if (ClKlangausgabe)
                 {
-                    Klangschritt();
+                    // der Durchlauf wartet Warteschleifen Aufrufe: so viele, wie ein Takt Zeit lässt
+                    int Beginn = Environment.TickCount;
+                    do
+                    {
+                        Klangschritt();
+                    } while (ClKlangausgabe && Environment.TickCount - Beginn < Takt.Interval);
                     return;
                 }
                 int Schritte = Math.Max(1, CLSGlobals.Schrittweite);
@@ -637,17 +642,21 @@ namespace CLS
         }
 
         /// <summary>
-        /// After a zoom, a resize or a new display form: the count of visible cells (FensterGr),
-        /// the scroll ranges of MatrAusgNp over the matrix, and the drawing.
+        /// After a zoom, a resize or a new display form: the count of visible cells (FensterGr)
+        /// beside the scroll bars, the scroll ranges of MatrAusgNp over the matrix, and the drawing.
         /// </summary>
         public void Ansicht_Neu()
         {
             float r = Rasterweite();
-            int Breite = CLSGlobals.Grafikmodus == CLIFES_GLOBALS.IDD_BEIDE_MODI ? CLSGlobals.ClHalbe2 : BGlobals.GDIPlusClientSize.Width;
+            // die Rollbalken verdecken den rechten und den unteren Rand der Zeichenfläche
+            int Breite = CLSGlobals.Grafikmodus == CLIFES_GLOBALS.IDD_BEIDE_MODI
+                ? CLSGlobals.ClHalbe2 : BGlobals.GDIPlusClientSize.Width - BGlobals.VSProps.Width;
+            int Hoehe = BGlobals.GDIPlusClientSize.Height - BGlobals.HSProps.Height;
             CLSGlobals.FensterGr.X = (int)Math.Ceiling(Breite / r);
-            CLSGlobals.FensterGr.Y = (int)Math.Ceiling(BGlobals.GDIPlusClientSize.Height / r);
-            Point Vert = new Point(CLIFES_GLOBALS.RBMIN, MatrixZeilen - CLIFES_GLOBALS.RBMAX - CLSGlobals.FensterGr.Y + 1);
-            Point Horz = new Point(CLIFES_GLOBALS.RBMIN, MatrixSpalten - CLIFES_GLOBALS.RBMAX - CLSGlobals.FensterGr.X + 1);
+            CLSGlobals.FensterGr.Y = (int)Math.Ceiling(Hoehe / r);
+            // am Ende der Rollbalken ist die letzte Spalte und Zeile ganz zu sehen
+            Point Vert = new Point(CLIFES_GLOBALS.RBMIN, MatrixZeilen - CLIFES_GLOBALS.RBMAX - (int)(Hoehe / r) + 1);
+            Point Horz = new Point(CLIFES_GLOBALS.RBMIN, MatrixSpalten - CLIFES_GLOBALS.RBMAX - (int)(Breite / r) + 1);
             CLSGlobals.MatrAusgNp.X = Math.Max(Horz.X, Math.Min(CLSGlobals.MatrAusgNp.X, Horz.Y));
             CLSGlobals.MatrAusgNp.Y = Math.Max(Vert.X, Math.Min(CLSGlobals.MatrAusgNp.Y, Vert.Y));
             CLSProcs.Rollbalkenverw(Vert, Horz, CLSGlobals.MatrAusgNp, true);

@@ -91,9 +91,11 @@ namespace CLS
             BGlobals.VSProps.Scroll += delegate(object sender, ScrollEventArgs e)
             {
                 bool Aktualisieren;
+                // beim Ziehen setzt der Rollbalken seinen Wert schon vor dem Ereignis
+                int Alt = CLSGlobals.MatrAusgNp.Y;
                 CLSProcs.VertRollbalken(e, CLSGlobals.FensterGr, ref CLSGlobals.MatrAusgNp, out Aktualisieren);
                 e.NewValue = CLSGlobals.MatrAusgNp.Y;
-                if (Aktualisieren)
+                if (Aktualisieren || CLSGlobals.MatrAusgNp.Y != Alt)
                 {
                     CLifeS.Grafikausgabe();
                 }
@@ -101,9 +103,11 @@ namespace CLS
             BGlobals.HSProps.Scroll += delegate(object sender, ScrollEventArgs e)
             {
                 bool Aktualisieren;
+                // beim Ziehen setzt der Rollbalken seinen Wert schon vor dem Ereignis
+                int Alt = CLSGlobals.MatrAusgNp.X;
                 CLSProcs.HorzRollbalken(e, CLSGlobals.FensterGr, ref CLSGlobals.MatrAusgNp, out Aktualisieren);
                 e.NewValue = CLSGlobals.MatrAusgNp.X;
-                if (Aktualisieren)
+                if (Aktualisieren || CLSGlobals.MatrAusgNp.X != Alt)
                 {
                     CLifeS.Grafikausgabe();
                 }
@@ -188,10 +192,25 @@ namespace CLS
                 delegate { Zoom(-1); },
                 delegate { bool Fehler = false; CLSProcs.Gen_Datei(true, ref Fehler); },
                 delegate { bool Fehler = false; CLSProcs.Gen_Datei(false, ref Fehler); },
-                delegate { bool Fehler = false; CLSProcs.Klangdatei(true, ref Fehler); },
+                delegate
+                {
+                    bool Fehler = false;
+                    CLSProcs.Klangdatei(true, ref Fehler);
+                    // Klangdatei nennt Gen_Dateiname dem Dialog erst nach dessen LoadHandler
+                    ((ALMEZO_THEATER)MdiParent).TheaterGlobals.CLS_Ablauf_Dialog.Gestalten_Init(true, true);
+                },
                 delegate { bool Fehler = false; CLSProcs.Klangdatei(false, ref Fehler); }
             };
             MenuItem Aktion = new MenuItem(CLIFES_MENUE_TEXTE.MenueTexte[Sprache, 0]);
+            // das Hauptfenster zeigt eine Kopie des Menüs: beim Öffnen übernimmt sie die Häkchen
+            Aktion.Popup += delegate(object sender, EventArgs e)
+            {
+                Menu Gezeigt = (Menu)sender;
+                for (int i = 0; i < Gezeigt.MenuItems.Count; i++)
+                {
+                    Gezeigt.MenuItems[i].Checked = Aktion.MenuItems[i].Checked;
+                }
+            };
             for (int i = 0; i < Aktionen.Length; i++)
             {
                 Aktion.MenuItems.Add(new MenuItem(CLIFES_MENUE_TEXTE.MenueTexte[Sprache, i + 1], Aktionen[i]));

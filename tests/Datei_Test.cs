@@ -128,6 +128,7 @@ namespace CLS.Tests
             Assert.Equal(5, G.ClSounds);
             Assert.Equal(-300, G.ClSoundsLautstaerke[2]);
             Assert.True(G.Gestalten);
+            Assert.Equal("klang.Klg", Theater.TheaterGlobals.CLS_Ablauf_Dialog.Controls.OfType<Label>().Last().Text);
             Assert.Equal("Leben 2,3 Neue 3", Theater.TheaterGlobals.CLS_Ablauf_Dialog.Rechenregel_ComboBox.Text);
             Schritte(1);
             Assert.Equal(1, G.Generation);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -68,6 +69,12 @@ namespace CLS.Tests
             Assert.Equal("konstant mit", G.CLifeS_StBar.Panels[2].Text);
             Menue(2);
             Assert.True(G.BGlobals.BasisKontextMenue.MenuItems[6].Checked && G.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[2].Checked);
+            // das Hauptfenster zeigt eine Kopie des Menüs, die beim Öffnen die Häkchen übernimmt
+            object Verwalter = typeof(Form).GetField("window_manager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Fenster);
+            MenuItem Gezeigt = ((Menu)Verwalter.GetType().GetField("maximized_menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Verwalter)).MenuItems[1];
+            Assert.NotSame(G.BGlobals.BasisHauptMenue.MenuItems[0], Gezeigt);
+            typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Gezeigt, new object[] { EventArgs.Empty });
+            Assert.True(Gezeigt.MenuItems[2].Checked && !Gezeigt.MenuItems[4].Checked);
             Assert.Equal(4, G.ZellenAnz);
             Menue(4);
             Assert.True(G.BGlobals.BasisKontextMenue.MenuItems[8].Checked && G.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[4].Checked);

@@ -17,7 +17,6 @@ namespace CLS.Tests
         {
             Programm_starten();
             Console.SetOut(Protokoll);
-            G.ClKlangtakt = 0;
             // Raumfaktor 1: die Positionen sind die Pixel der Zellen
             G.ClKlangtiefe = 1;
         }
@@ -33,6 +32,18 @@ namespace CLS.Tests
             return Protokoll.ToString().Split('\n').Select(z => z.Trim()).Where(z => z.StartsWith(Anfang)).ToArray();
         }
 
+        /// <summary>
+        /// One generation and its whole sweep, at the default ClKlangtakt.
+        /// </summary>
+        private void Durchlauf()
+        {
+            Schritte(1);
+            for (int i = 0; i < 1000 && CLifeS.ClKlangausgabe; i++)
+            {
+                Schritte(1);
+            }
+        }
+
         [Fact]
         public void Klang_ueberfaehrt_die_lebenden_Zellen_und_verstummt()
         {
@@ -42,14 +53,14 @@ namespace CLS.Tests
             Menue(3);
             Assert.Equal(1, G.DS_Art);
             Assert.True(G.BGlobals.BasisKontextMenue.MenuItems[7].Checked);
-            Schritte(4);
+            Durchlauf();
             int r = G.ZPGr;
             string[] Erwartet = new[] { 7 * r + " " + 7 * r, 8 * r + " " + 7 * r, 7 * r + " " + 8 * r, 8 * r + " " + 8 * r };
             Assert.Equal("DS Kanal 1 Start", Zeilen("DS Kanal 1 Start")[0].Substring(0, 16));
             Assert.Equal(Erwartet, Zeilen("DS Kanal 1 Quelle").Select(z => string.Join(" ", z.Split(' ').Skip(4).Take(2))).ToArray());
             Assert.False(CLifeS.ClKlangausgabe);
             Assert.Equal(1, G.Generation);
-            Schritte(1);
+            Durchlauf();
             Assert.Equal(2, G.Generation);
             Menue(3);
             Assert.Equal(0, G.DS_Art);
@@ -63,11 +74,11 @@ namespace CLS.Tests
             Klick(10, 10); Klick(11, 10); Klick(10, 11); Klick(11, 11);
             Rechtsklick();
             Menue(3);
-            Schritte(2);
+            Durchlauf();
             int r = G.ZPGr;
             // rechts unten beginnend, dann nach links
             Assert.Equal(new[] { 8 * r + " " + 8 * r, 7 * r + " " + 8 * r },
-                Zeilen("DS Hoerer").Skip(1).Select(z => string.Join(" ", z.Split(' ').Skip(2).Take(2))).ToArray());
+                Zeilen("DS Hoerer").Skip(1).Take(2).Select(z => string.Join(" ", z.Split(' ').Skip(2).Take(2))).ToArray());
             G.ClSounds = 2;
             Schritte(1);
             Assert.Single(Zeilen("DS Kanal 2 Start"));

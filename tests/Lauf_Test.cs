@@ -92,15 +92,23 @@ namespace CLS.Tests
         [Fact]
         public void Rollbalken_verschieben_die_Ansicht()
         {
+            Klick(5, 5);
             Assert.True(G.BGlobals.HSProps.Visible);
-            Assert.Equal(CLifeS.MatrixSpalten - 2 - G.FensterGr.X + 1, G.BGlobals.HSProps.Maximum);
             Ereignis(G.BGlobals.HSProps, "Scroll", new ScrollEventArgs(ScrollEventType.SmallIncrement, 4));
             Ereignis(G.BGlobals.VSProps, "Scroll", new ScrollEventArgs(ScrollEventType.LargeIncrement, 4));
             Assert.Equal(new Point(4, 3 + G.FensterGr.Y), G.MatrAusgNp);
+            // beim Ziehen setzt der Rollbalken seinen Wert vor dem Ereignis
+            G.BGlobals.VSProps.Value = 3;
+            Ereignis(G.BGlobals.VSProps, "Scroll", new ScrollEventArgs(ScrollEventType.ThumbTrack, 3));
+            int r = G.ZPGr;
+            Assert.Equal(G.ZellenPal[3], Pixel(r + r / 2, 2 * r + r / 2));
             Ereignis(G.BGlobals.HSProps, "Scroll", new ScrollEventArgs(ScrollEventType.Last, 0));
-            Assert.Equal(G.BGlobals.HSProps.Maximum, G.MatrAusgNp.X);
-            Klick(G.MatrAusgNp.X + 1, G.MatrAusgNp.Y);
-            Assert.True(Lebt(G.MatrAusgNp.X + 1, G.MatrAusgNp.Y));
+            Ereignis(G.BGlobals.VSProps, "Scroll", new ScrollEventArgs(ScrollEventType.Last, 0));
+            // die letzte Spalte und Zeile liegen ganz neben den Rollbalken
+            int s = CLifeS.MatrixSpalten - 2, z = CLifeS.MatrixZeilen - 2;
+            Assert.True((s - G.MatrAusgNp.X + 1) * r <= G.BGlobals.VSProps.Left && (z - G.MatrAusgNp.Y + 1) * r <= G.BGlobals.HSProps.Top);
+            Klick(s, z);
+            Assert.True(Lebt(s, z));
         }
 
         [Fact]
@@ -125,7 +133,7 @@ namespace CLS.Tests
             {
                 Menue(7);
             }
-            Assert.Equal(G.FensterGr.X, 2 * G.BGlobals.GDIPlusClientSize.Width);
+            Assert.Equal(G.FensterGr.X, 2 * G.BGlobals.VSProps.Left);
             Color Farbe;
             Color[] Palette = new Color[9];
             int Anzahl;
