@@ -100,7 +100,8 @@ namespace CLS
                 }
                 ClKlangausgabe = false;
                 CLSGlobals.Aktion = 4;
-                CLSGlobals.Ende = false;
+                // die Eingabe beendet die Pause, in der das Kontextmenü gewählt wurde
+                CLSGlobals.Ende = BGlobals.Pause = false;
                 BGlobals.FormPanel.Cursor = Cursors.Cross;
                 Grafikausgabe();
                 Status();

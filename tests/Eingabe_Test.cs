@@ -67,6 +67,7 @@ namespace CLS.Tests
             Schritte(1);
             Assert.Equal(3, G.Generation);
             Assert.Equal("konstant mit", G.CLifeS_StBar.Panels[2].Text);
+            Klick(20, 20);
             Menue(2);
             Assert.True(G.BGlobals.BasisKontextMenue.MenuItems[6].Checked && G.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[2].Checked);
             // das Hauptfenster zeigt eine Kopie des Menüs, die beim Öffnen die Häkchen übernimmt
@@ -75,7 +76,9 @@ namespace CLS.Tests
             Assert.NotSame(G.BGlobals.BasisHauptMenue.MenuItems[0], Gezeigt);
             typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Gezeigt, new object[] { EventArgs.Empty });
             Assert.True(Gezeigt.MenuItems[2].Checked && !Gezeigt.MenuItems[4].Checked);
-            Assert.Equal(4, G.ZellenAnz);
+            // die Eingabe beendet die Pause
+            Klick(20, 20);
+            Assert.Equal(5, G.ZellenAnz);
             Menue(4);
             Assert.True(G.BGlobals.BasisKontextMenue.MenuItems[8].Checked && G.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[4].Checked);
             Assert.Equal(0, G.ZellenAnz);
