@@ -210,7 +210,8 @@ namespace CLS
 
         /// <summary>
         /// One step of the run: the start of a loaded design, then either sweep steps for the
-        /// time of one tick while a sweep is on, or Schrittweite generations, drawn once, and a new sweep while sound is on.
+        /// time of one tick while a sweep is on, or Schrittweite generations, drawn once, and a
+        /// new sweep while sound is on.
         /// </summary>
         public void Schritt()
         {

@@ -88,30 +88,28 @@ namespace CLS
                     CLifeS.Starten();
                 }
             };
-            BGlobals.VSProps.Scroll += delegate(object sender, ScrollEventArgs e)
+            ScrollEventHandler Rollen = delegate(object sender, ScrollEventArgs e)
             {
                 bool Aktualisieren;
                 // beim Ziehen setzt der Rollbalken seinen Wert schon vor dem Ereignis
-                int Alt = CLSGlobals.MatrAusgNp.Y;
-                CLSProcs.VertRollbalken(e, CLSGlobals.FensterGr, ref CLSGlobals.MatrAusgNp, out Aktualisieren);
-                e.NewValue = CLSGlobals.MatrAusgNp.Y;
-                if (Aktualisieren || CLSGlobals.MatrAusgNp.Y != Alt)
+                Point Alt = CLSGlobals.MatrAusgNp;
+                if (sender == BGlobals.VSProps)
+                {
+                    CLSProcs.VertRollbalken(e, CLSGlobals.FensterGr, ref CLSGlobals.MatrAusgNp, out Aktualisieren);
+                    e.NewValue = CLSGlobals.MatrAusgNp.Y;
+                }
+                else
+                {
+                    CLSProcs.HorzRollbalken(e, CLSGlobals.FensterGr, ref CLSGlobals.MatrAusgNp, out Aktualisieren);
+                    e.NewValue = CLSGlobals.MatrAusgNp.X;
+                }
+                if (Aktualisieren || CLSGlobals.MatrAusgNp != Alt)
                 {
                     CLifeS.Grafikausgabe();
                 }
             };
-            BGlobals.HSProps.Scroll += delegate(object sender, ScrollEventArgs e)
-            {
-                bool Aktualisieren;
-                // beim Ziehen setzt der Rollbalken seinen Wert schon vor dem Ereignis
-                int Alt = CLSGlobals.MatrAusgNp.X;
-                CLSProcs.HorzRollbalken(e, CLSGlobals.FensterGr, ref CLSGlobals.MatrAusgNp, out Aktualisieren);
-                e.NewValue = CLSGlobals.MatrAusgNp.X;
-                if (Aktualisieren || CLSGlobals.MatrAusgNp.X != Alt)
-                {
-                    CLifeS.Grafikausgabe();
-                }
-            };
+            BGlobals.VSProps.Scroll += Rollen;
+            BGlobals.HSProps.Scroll += Rollen;
             Load += delegate
             {
                 CLSProcs.Aufbauen();
