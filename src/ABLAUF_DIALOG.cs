@@ -162,8 +162,8 @@ namespace CLS
         }
 
         /// <summary>
-        /// Takes the checked theme into ClKlangthema, hands it to the sound device and, while
-        /// sound is on, into DS_Art.
+        /// Takes the checked theme into ClKlangthema, hands it to the sound device if there is one
+        /// and, while sound is on, into DS_Art.
         /// </summary>
         public void KlangthemaRadioButton_Click(object sender, EventArgs e)
         {
@@ -173,7 +173,10 @@ namespace CLS
                 return;
             }
             CLSGlobals.ClKlangthema = Thema;
-            CLSGlobals.DSound.CLSKlangthema(new Rectangle(0, 0, 1000, 1000), new Point(0, 128), Thema, true);
+            if (CLSGlobals.DSound != null)
+            {
+                CLSGlobals.DSound.CLSKlangthema(new Rectangle(0, 0, 1000, 1000), new Point(0, 128), Thema, true);
+            }
             if (CLSGlobals.DS_Art != 0)
             {
                 CLSGlobals.DS_Art = Thema;

@@ -2670,7 +2670,7 @@ namespace CLS
                         CLSGlobals.ClKlangthema = 1;
                     }
                     // The new theme only takes effect when DirectSound output is running.
-                    if (CLSGlobals.DSound.DS_Ausg)
+                    if (CLSGlobals.DSound != null && CLSGlobals.DSound.DS_Ausg)
                     {
                         CLSGlobals.DS_Art = CLSGlobals.ClKlangthema;
                         CLSGlobals.ClGrafikklangInit = 4;

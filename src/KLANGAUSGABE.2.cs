@@ -126,10 +126,8 @@ namespace CLS {
                 Klangpos.Z = ClMerkmalszelle;
             // ist die Merkmalszelle leer?
             } else {
-                // Setting 1 writes only the setting itself back, so Klangpos.Z keeps the depth of
-                // the previous cell.
                 if (CLSGlobals.ClLeerfeldpos == 1) { //zufällig (0-255) //1
-                    CLSGlobals.ClLeerfeldpos = 1;
+                    Klangpos.Z = BGlobals.rand.Next(256);
 
                 } else if (CLSGlobals.ClLeerfeldpos == 2) { //reguläre Mitte  (127)
                     // Exact middle of 0 to 255: 128 - 0.5 = 127.5.

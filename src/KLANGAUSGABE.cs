@@ -479,13 +479,12 @@ namespace CLS {
             ++WSFelderanz;
 
             // About once per second the number of steps taken is published as Klangtakt, and the
-            // counter restarts. It restarts at -1 because the step in progress was already
-            // counted.
+            // counter restarts at 0, since the step in progress was already counted.
             if (WSFelderzeit - WSInitzeit >= 1000) {
                 CLifeS_KLANGAUSG.Neuer_Klangtakt = true;
                 CLifeS_KLANGAUSG.Klangtakt = WSFelderanz;
                 WSInitzeit = WSFelderzeit;
-                WSFelderanz = -1;
+                WSFelderanz = 0;
             }
         }
 

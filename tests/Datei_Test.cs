@@ -134,6 +134,13 @@ namespace CLS.Tests
             Assert.Equal(1, G.Generation);
             Assert.Equal(4, G.ZellenAnz);
             Assert.True(Lebt(10, 10));
+
+            // ohne Klanggerät wird die Datei ebenso ganz geladen
+            G.DSound = null;
+            G.ClSoundsLautstaerke[2] = 0;
+            Menue(10);
+            Assert.Equal(-300, G.ClSoundsLautstaerke[2]);
+            Assert.Equal(255, CLifeS.Gestalten_Neu);
         }
 
         [Fact]

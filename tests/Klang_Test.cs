@@ -68,6 +68,19 @@ namespace CLS.Tests
         }
 
         [Fact]
+        public void Leere_Felder_klingen_in_zufaelliger_Tiefe()
+        {
+            G.Sound_Bewegung = true;
+            // ein Wannenmuster: fünf leere Felder in seinem Rechteck, die lebenden gleich alt
+            Klick(11, 10); Klick(10, 11); Klick(12, 11); Klick(11, 12);
+            Rechtsklick();
+            Menue(3);
+            Durchlauf();
+            Assert.Equal(1, G.ClLeerfeldpos);
+            Assert.True(Zeilen("DS Kanal 1 Quelle").Skip(1).Select(z => z.Split(' ')[6]).Distinct().Count() > 1);
+        }
+
+        [Fact]
         public void Von_unten_nach_oben_bewegt_sich_der_Hoerer_und_Kanaele_folgen_der_Maske()
         {
             G.ClKlangmodus = 4;
