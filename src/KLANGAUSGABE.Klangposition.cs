@@ -8,7 +8,7 @@ using static zenraTra.BASIS_GLOBALS;
 namespace CLS {
 
     /// <summary>
-    /// Klangausgabe von Lebensformen.
+    /// Klangausgabe von Lebensformen: der Lauf der Klangposition über die Grafik.
     /// </summary>
     public partial class KLANGAUSGABE {
 
