@@ -68,7 +68,7 @@ namespace CLS
         public const int IDH_PALETTENDIALOG = 0x136;
         public BASIS_GLOBALS BGlobals;
         public COLORLIFESOUND ColorLIFESound;
-        public int[] CLSBACKBUFFERANZ = new int[0x18];
+        public int[] CLSBACKBUFFERANZ = new int[CLSKLANGDATEIEN];
         public string CLS_Daten_FilenamePath;
         public int Zellenausgabemodus;
         public bool Prog_Init;
@@ -206,9 +206,9 @@ namespace CLS
             }
             set
             {
-                // The accepted range is 0 to 24 inclusive, the 25 slots of RRAdr and AbbrRRAdr
-                // (0x19). MAXRRINDEX is 24, the highest valid index, not a count.
-                if ((value >= 0) && (value <= 0x18))
+                // The accepted range is 0 to MAXRRINDEX inclusive, the 25 slots of RRAdr and
+                // AbbrRRAdr. MAXRRINDEX is 24, the highest valid index, not a count.
+                if ((value >= 0) && (value <= MAXRRINDEX))
                 {
                     this.RRIndex_Privat = value;
                 }
@@ -289,15 +289,15 @@ namespace CLS
             }
             set
             {
-                // Only the three display modes IDD_ZELLENFORM (0xca), IDD_LINIENFORM (0xcb) and
-                // IDD_BEIDE_MODI (0xcc) are kept. Anything else becomes IDD_ZELLENFORM.
-                if (((value == 0xca) || (value == 0xcb)) || (value == 0xcc))
+                // Only the three display modes IDD_ZELLENFORM, IDD_LINIENFORM and IDD_BEIDE_MODI
+                // are kept. Anything else becomes IDD_ZELLENFORM.
+                if (((value == IDD_ZELLENFORM) || (value == IDD_LINIENFORM)) || (value == IDD_BEIDE_MODI))
                 {
                     this.Grafikmodus_Privat = value;
                 }
                 else
                 {
-                    this.Grafikmodus_Privat = 0xca;
+                    this.Grafikmodus_Privat = IDD_ZELLENFORM;
                 }
             }
         }
@@ -469,26 +469,26 @@ namespace CLS
         public int[] TAKTVAR_TABELLE = new int[] { 0, 100, 200, 300, 400, 500, 800, 0x578, 0x9c4, 0x1388, 0x3a98 };
 
         /// <summary>
-        /// Each palette has ZELLENFARBEN (0x103 = 259) slots. Entries not set in the constructor
+        /// Each palette has ZELLENFARBEN (259) slots. Entries not set in the constructor
         /// keep default(Color), which equals Color.Empty.
         /// </summary>
-        public Color[] ZPalHgrhellgrau = new Color[0x103];
+        public Color[] ZPalHgrhellgrau = new Color[ZELLENFARBEN];
 
-        public Color[] ZPalHgrschwarz = new Color[0x103];
+        public Color[] ZPalHgrschwarz = new Color[ZELLENFARBEN];
 
-        public Color[] ZPalHgrweiss = new Color[0x103];
+        public Color[] ZPalHgrweiss = new Color[ZELLENFARBEN];
 
-        public Color[] ZPalHgrgruen = new Color[0x103];
+        public Color[] ZPalHgrgruen = new Color[ZELLENFARBEN];
 
-        public Color[] ZPalAnwender = new Color[0x103];
+        public Color[] ZPalAnwender = new Color[ZELLENFARBEN];
 
-        public Color[] ZSPal1 = new Color[0x103];
+        public Color[] ZSPal1 = new Color[ZELLENFARBEN];
 
-        public Color[] ZSPal2 = new Color[0x103];
+        public Color[] ZSPal2 = new Color[ZELLENFARBEN];
 
-        public Color[] ZSPal3 = new Color[0x103];
+        public Color[] ZSPal3 = new Color[ZELLENFARBEN];
 
-        public Color[] ZSPal4 = new Color[0x103];
+        public Color[] ZSPal4 = new Color[ZELLENFARBEN];
 
         public Color[] ZellenPal = new Color[1];
 
@@ -558,43 +558,42 @@ namespace CLS
         /// This holds references to RR1..RR25, so editing RR1 through RRAdr[0] changes the same
         /// StringBuilder.
         /// </summary>
-        public StringBuilder[] RRAdr = new StringBuilder[0x19];
+        public StringBuilder[] RRAdr = new StringBuilder[MAXRRINDEX + 1];
 
         /// <summary>
         /// The constructor fills this with string copies of RRAdr. Later edits to the
         /// StringBuilders do not reach these strings.
         /// </summary>
-        public string[] AbbrRRAdr = new string[0x19];
+        public string[] AbbrRRAdr = new string[MAXRRINDEX + 1];
 
-        public Color[] AbbrGesamtZPalAnwender = new Color[0x103];
+        public Color[] AbbrGesamtZPalAnwender = new Color[ZELLENFARBEN];
 
         /// <summary>
-        /// There is one volume per sound file, and the count matches CLSKLANGDATEIEN (0x18 = 24).
+        /// There is one volume per sound file, CLSKLANGDATEIEN (24) in all.
         /// </summary>
-        public int[] ClSoundsLautstaerke = new int[0x18];
+        public int[] ClSoundsLautstaerke = new int[CLSKLANGDATEIEN];
 
-        public StringBuilder Klang_Dateiname = new StringBuilder(0x100);
+        public StringBuilder Klang_Dateiname = new StringBuilder(MAXDATEIL);
 
-        public StringBuilder BmDateiname = new StringBuilder(0x100);
+        public StringBuilder BmDateiname = new StringBuilder(MAXDATEIL);
 
-        public StringBuilder RRDateiname = new StringBuilder(0x100);
+        public StringBuilder RRDateiname = new StringBuilder(MAXDATEIL);
 
-        public StringBuilder RRDateititel = new StringBuilder(0x100);
+        public StringBuilder RRDateititel = new StringBuilder(MAXDATEIL);
 
-        public StringBuilder Pal_Dateiname = new StringBuilder(0x100);
+        public StringBuilder Pal_Dateiname = new StringBuilder(MAXDATEIL);
 
-        public StringBuilder Pal_Dateititel = new StringBuilder(0x100);
+        public StringBuilder Pal_Dateititel = new StringBuilder(MAXDATEIL);
 
-        public StringBuilder Gen_Dateiname = new StringBuilder(0x100);
+        public StringBuilder Gen_Dateiname = new StringBuilder(MAXDATEIL);
 
         /// <summary>
         /// There are GEN_0_KOORDMAX (100) points.
         /// </summary>
-        public Point[] Gen_0_Koord = new Point[100];
+        public Point[] Gen_0_Koord = new Point[GEN_0_KOORDMAX];
 
         public CLIFES_GLOBALS(COLORLIFESOUND ColorLIFESound, BASIS_GLOBALS BasisGlobals)
         {
-            int num;
             // BGlobals has to be assigned before any property below is set. The GenNull, AktGen
             // and DS_Art setters read BGlobals at once and would throw a NullReferenceException if
             // it were still null.
@@ -628,8 +627,7 @@ namespace CLS
             this.Gestalten = false;
             this.ausRRListe = false;
             this.Gen0_Nachfrage = false;
-            // 0xca is IDD_ZELLENFORM.
-            this.Grafikmodus = 0xca;
+            this.Grafikmodus = IDD_ZELLENFORM;
             this.ZPGrkleiner1 = false;
             this.Dezimaler_Z_d = false;
             // Index 24 (0x18) in Z_D_EINF gives a cell size of 16. ZPGR_EINF[24] gives ZPGr = 20.
@@ -648,18 +646,15 @@ namespace CLS
             // here on. That array is filled in only below, and because the reference is shared,
             // those colours still show.
             this.PalettenListenIndex = 2;
-            // 0x193 is IDD_ZELLENALTER.
-            this.Farbmodus = 0x193;
+            this.Farbmodus = IDD_ZELLENALTER;
             this.Farbanzahl = 0x10;
             this.eine_Grundfarbe = false;
             this.Grundfarben_fortlaufend = false;
-            // -4 is FARBSCHRWANF, the lower bound, and the colour step range reaches up to
-            // FARBSCHRWMAX (0x11).
-            this.Farbschrw_rot = -4;
-            this.Farbschrw_gruen = -4;
-            this.Farbschrw_blau = -4;
-            // 1 is FARBWECHSELANF.
-            this.Farbwechsel = 1;
+            // The colour steps start at their lower bound; the range reaches up to FARBSCHRWMAX.
+            this.Farbschrw_rot = FARBSCHRWANF;
+            this.Farbschrw_gruen = FARBSCHRWANF;
+            this.Farbschrw_blau = FARBSCHRWANF;
+            this.Farbwechsel = FARBWECHSELANF;
             this.WindowsFarbendialog = false;
             this.Farbfeldanzeige = 1;
             this.Farbfeldindex = 1;
@@ -880,11 +875,11 @@ namespace CLS
             this.RRAdr[0x16] = this.RR23;
             this.RRAdr[0x17] = this.RR24;
             this.RRAdr[0x18] = this.RR25;
-            // The loop runs to 0x18 inclusive and covers all 25 slots. It must stay after RRAdr is
-            // filled, or ToString would be called on null.
-            for (num = 0; num <= 0x18; num++)
+            // The loop runs to MAXRRINDEX inclusive and covers all 25 slots. It must stay after
+            // RRAdr is filled, or ToString would be called on null.
+            for (int i = 0; i <= MAXRRINDEX; i++)
             {
-                this.AbbrRRAdr[num] = this.RRAdr[num].ToString();
+                this.AbbrRRAdr[i] = this.RRAdr[i].ToString();
             }
         }
     }

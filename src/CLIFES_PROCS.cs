@@ -343,7 +343,7 @@ namespace CLS
                     for (Farbe = 0; Farbe < AnzPal; Farbe++)
                     {
                         CLSGlobals.ZPal_Palettenordner[Farbe] =
-                            new System.Drawing.Color[259];
+                            new System.Drawing.Color[CLIFES_GLOBALS.ZELLENFARBEN];
                     }
                     for (PalNr = 0; PalNr < AnzPal; PalNr++)
                     {
@@ -388,7 +388,7 @@ namespace CLS
                                 ZeilenNr += 1;
                             }
                             FarbNr += 1;
-                        } while (ZeilenNr < 259);
+                        } while (ZeilenNr < CLIFES_GLOBALS.ZELLENFARBEN);
                         // Fehler is inverted: false means at least one key was missing. There is
                         // one message for each faulty file.
                         if (!Fehler)
@@ -973,9 +973,10 @@ namespace CLS
                 {
                     mea_loc.X = mea.X;
                     mea_loc.Y = mea.Y;
-                    // In graphics mode 204 the view is split in two halves. Positions in the right
-                    // half are moved onto the left half, so both halves map to the same cells.
-                    if (CLSGlobals.Grafikmodus == 204)
+                    // In graphics mode IDD_BEIDE_MODI the view is split in two halves. Positions in
+                    // the right half are moved onto the left half, so both halves map to the same
+                    // cells.
+                    if (CLSGlobals.Grafikmodus == CLIFES_GLOBALS.IDD_BEIDE_MODI)
                     {
                         if (mea_loc.X >= CLSGlobals.ClHalbe2)
                         {
@@ -1313,13 +1314,13 @@ namespace CLS
                     CLSGlobals.ZPGr = BGlobals.GDIPlusClientSize.Height / 24;
                 }
                 CLSGlobals.Z_dDef = 4 * CLSGlobals.ZPGr / 5;
-                if (CLSGlobals.Z_dDef > 30)
+                if (CLSGlobals.Z_dDef > CLIFES_GLOBALS.ZELLEN_D_MAX)
                 {
-                    CLSGlobals.Z_dDef = 30;
+                    CLSGlobals.Z_dDef = CLIFES_GLOBALS.ZELLEN_D_MAX;
                 }
-                if (CLSGlobals.Z_dDef < 8)
+                if (CLSGlobals.Z_dDef < CLIFES_GLOBALS.ZELLEN_D_MIN)
                 {
-                    CLSGlobals.Z_dDef = 8;
+                    CLSGlobals.Z_dDef = CLIFES_GLOBALS.ZELLEN_D_MIN;
                 }
                 // Bit 16 of Gestalten_Neu keeps the current cell size through a resize. With
                 // ZPGrvar set, it is pulled back to 1.0. Afterwards the bit is always cleared.
@@ -1343,16 +1344,16 @@ namespace CLS
                     {
                         // The decimal table has indices 0..66 and the integer table 0..39. The
                         // step is held at both ends.
-                        if (++CLSGlobals.Z_d_Dezi_Index >= 67)
+                        if (++CLSGlobals.Z_d_Dezi_Index >= CLIFES_GLOBALS.Z_D_ANZ_DEZI)
                         {
-                            CLSGlobals.Z_d_Dezi_Index = 66;
+                            CLSGlobals.Z_d_Dezi_Index = CLIFES_GLOBALS.Z_D_ANZ_DEZI - 1;
                         }
                     }
                     else
                     {
-                        if (++CLSGlobals.Z_d_Einf_Index >= 40)
+                        if (++CLSGlobals.Z_d_Einf_Index >= CLIFES_GLOBALS.Z_D_ANZ_EINF)
                         {
-                            CLSGlobals.Z_d_Einf_Index = 39;
+                            CLSGlobals.Z_d_Einf_Index = CLIFES_GLOBALS.Z_D_ANZ_EINF - 1;
                         }
                     }
                 }
@@ -1393,24 +1394,24 @@ namespace CLS
             n = 0;
             if (CLSGlobals.Dezimaler_Z_d)
             {
-                while (!(CLSGlobals.Z_D_DEZI[n] >= CLSGlobals.Zellen_d) && ++n < 66) ;
+                while (!(CLSGlobals.Z_D_DEZI[n] >= CLSGlobals.Zellen_d) && ++n < CLIFES_GLOBALS.Z_D_ANZ_DEZI - 1) ;
                 {
                     CLSGlobals.ZPGr = CLSGlobals.ZPGR_DEZI[n];
                     CLSGlobals.Zellen_d = CLSGlobals.Z_D_DEZI[n];
                     CLSGlobals.Z_d_Dezi_Index = n;
                     CLSGlobals.Z_d_EditMin = CLSGlobals.EDITANZ_DEZI[0];
-                    CLSGlobals.Z_d_EditMax = CLSGlobals.EDITANZ_DEZI[66];
+                    CLSGlobals.Z_d_EditMax = CLSGlobals.EDITANZ_DEZI[CLIFES_GLOBALS.Z_D_ANZ_DEZI - 1];
                 }
             }
             else
             {
-                while (!(CLSGlobals.Z_D_EINF[n] >= CLSGlobals.Zellen_d) && ++n < 39) ;
+                while (!(CLSGlobals.Z_D_EINF[n] >= CLSGlobals.Zellen_d) && ++n < CLIFES_GLOBALS.Z_D_ANZ_EINF - 1) ;
                 {
                     CLSGlobals.ZPGr = CLSGlobals.ZPGR_EINF[n];
                     CLSGlobals.Zellen_d = CLSGlobals.Z_D_EINF[n];
                     CLSGlobals.Z_d_Einf_Index = n;
                     CLSGlobals.Z_d_EditMin = CLSGlobals.EDITANZ_EINF[0];
-                    CLSGlobals.Z_d_EditMax = CLSGlobals.EDITANZ_EINF[39];
+                    CLSGlobals.Z_d_EditMax = CLSGlobals.EDITANZ_EINF[CLIFES_GLOBALS.Z_D_ANZ_EINF - 1];
                 }
             }
             if (!(CLSGlobals.ZPGrkleiner1))
@@ -1445,11 +1446,11 @@ namespace CLS
             StringBuilder KeyString = new StringBuilder(102);
             bool DateiFehler = true;
             int RRLebenAlt = 0;
-            for (i = 0; i <= 24; i++)
+            for (i = 0; i <= CLIFES_GLOBALS.MAXRRINDEX; i++)
             {
                 Zahlstr = "RR" + (i + 1).ToString();
                 // "123" is not a valid rule, so a missing key fails the parse.
-                GetPPString("Color LIFE", Zahlstr, "123", KeyString, 100, RRDateiname.ToString());
+                GetPPString("Color LIFE", Zahlstr, "123", KeyString, CLIFES_GLOBALS.MAXRRTEXTL, RRDateiname.ToString());
                 // RRLebenAlt is used twice here only as scratch. This call checks the syntax and
                 // does not keep its result.
                 if (!RREingUmw(ref RRLebenAlt, ref RRLebenAlt, KeyString.ToString()))
@@ -1741,7 +1742,7 @@ namespace CLS
                         }
                         IndexRR++;
                     }
-                    while (IndexRR <= 24 && !RRDateiFehler);
+                    while (IndexRR <= CLIFES_GLOBALS.MAXRRINDEX && !RRDateiFehler);
                 }
                 if (RRDateiFehler)
                 {
@@ -1842,7 +1843,7 @@ namespace CLS
                         Zeile,
                         "123",
                         KeyString,
-                        100,
+                        CLIFES_GLOBALS.MAXRRTEXTL,
                         CLSGlobals.Gen_Dateiname.ToString());
                     // An unreadable rule is replaced by "Leben2,3 Neue3" (12 and 8), and a warning
                     // is shown afterwards.
@@ -1920,11 +1921,11 @@ namespace CLS
                         Zeile,
                         2,
                         CLSGlobals.Gen_Dateiname.ToString());
-                    // Schrw_Leben and Schrw_Neue only have upper limits here (511 and 255).
-                    // Negative values are kept.
-                    if (CLSGlobals.Schrw_Leben > 511)
+                    // Schrw_Leben and Schrw_Neue only have upper limits here (SCHRW_LEBEN_MAX and
+                    // SCHRW_NEUE_MAX). Negative values are kept.
+                    if (CLSGlobals.Schrw_Leben > CLIFES_GLOBALS.SCHRW_LEBEN_MAX)
                     {
-                        CLSGlobals.Schrw_Leben = 511;
+                        CLSGlobals.Schrw_Leben = CLIFES_GLOBALS.SCHRW_LEBEN_MAX;
                     }
                     Zeile = "Neue";
                     CLSGlobals.Schrw_Neue = GetPPInt(
@@ -1932,9 +1933,9 @@ namespace CLS
                         Zeile,
                         2,
                         CLSGlobals.Gen_Dateiname.ToString());
-                    if (CLSGlobals.Schrw_Neue > 255)
+                    if (CLSGlobals.Schrw_Neue > CLIFES_GLOBALS.SCHRW_NEUE_MAX)
                     {
-                        CLSGlobals.Schrw_Neue = 255;
+                        CLSGlobals.Schrw_Neue = CLIFES_GLOBALS.SCHRW_NEUE_MAX;
                     }
                     Zeile = "Bereich";
                     RRLebenAlt = GetPPInt(
@@ -2012,7 +2013,7 @@ namespace CLS
                             CLSGlobals.RRDateititel,
                             255,
                             CLSGlobals.Gen_Dateiname.ToString());
-                        StringBuilder RRPfad = new StringBuilder(CLSGlobals.ProgOrdnerpfad, 256);
+                        StringBuilder RRPfad = new StringBuilder(CLSGlobals.ProgOrdnerpfad, CLIFES_GLOBALS.MAXDATEIL);
                         RRPfad.Append("\\Rechnen\\" + CLSGlobals.RRDateititel.ToString());
                         FileInfo Datei = new FileInfo(RRPfad.ToString());
                         if (!Datei.Exists)
@@ -2029,14 +2030,14 @@ namespace CLS
                             if (CLSGlobals.Schrw_Zufall)
                             {
                                 // Picks a random list index from Schrw_Leben-1 to Schrw_Neue-1.
-                                // Example: 2 and 5 give 1..4. Results outside 0..24 fall back to
-                                // 0.
+                                // Example: 2 and 5 give 1..4. Results outside 0..MAXRRINDEX fall
+                                // back to 0.
                                 CLSGlobals.RRIndex =
                                     BGlobals.rand.Next(
                                     CLSGlobals.Schrw_Neue - CLSGlobals.Schrw_Leben + 1)
                                     + CLSGlobals.Schrw_Leben
                                     - 1;
-                                if (CLSGlobals.RRIndex < 0 || CLSGlobals.RRIndex > 24)
+                                if (CLSGlobals.RRIndex < 0 || CLSGlobals.RRIndex > CLIFES_GLOBALS.MAXRRINDEX)
                                 {
                                     CLSGlobals.RRIndex = 0;
                                 }
@@ -2172,7 +2173,7 @@ namespace CLS
                     }
                     // Ende: keine Koordinate mehr da
                     Zelle++;
-                } while (!(CLSGlobals.Gen_0_Koord[Zelle - 1].X == -1) && (Zelle < 100));
+                } while (!(CLSGlobals.Gen_0_Koord[Zelle - 1].X == -1) && (Zelle < CLIFES_GLOBALS.GEN_0_KOORDMAX));
                 if (GenDateiFehler)
                 {
                     // Gestaltungsdatei wurde nicht gefunden
@@ -2270,7 +2271,7 @@ namespace CLS
                         Zeile,
                         "123",
                         KeyString,
-                        100,
+                        CLIFES_GLOBALS.MAXRRTEXTL,
                         CLSGlobals.Klang_Dateiname.ToString());
                     if (!RREingUmw(
                         ref CLSGlobals.RRLeben,
@@ -2380,7 +2381,7 @@ namespace CLS
                     }
                     // Ende: keine Koordinate mehr da
                     Zelle1++;
-                } while (!(CLSGlobals.Gen_0_Koord[Zelle1 - 1].X == -1) && (Zelle1 < 100));
+                } while (!(CLSGlobals.Gen_0_Koord[Zelle1 - 1].X == -1) && (Zelle1 < CLIFES_GLOBALS.GEN_0_KOORDMAX));
                 Bereich = "Daten";
                 if (Klang_Laden)
                 {
@@ -2390,9 +2391,9 @@ namespace CLS
                         Zeile,
                         2,
                         CLSGlobals.Klang_Dateiname.ToString());
-                    if (CLSGlobals.Schrw_Leben > 511)
+                    if (CLSGlobals.Schrw_Leben > CLIFES_GLOBALS.SCHRW_LEBEN_MAX)
                     {
-                        CLSGlobals.Schrw_Leben = 511;
+                        CLSGlobals.Schrw_Leben = CLIFES_GLOBALS.SCHRW_LEBEN_MAX;
                     }
                     Zeile = "Neue";
                     CLSGlobals.Schrw_Neue = GetPPInt(
@@ -2400,9 +2401,9 @@ namespace CLS
                         Zeile,
                         2,
                         CLSGlobals.Klang_Dateiname.ToString());
-                    if (CLSGlobals.Schrw_Neue > 255)
+                    if (CLSGlobals.Schrw_Neue > CLIFES_GLOBALS.SCHRW_NEUE_MAX)
                     {
-                        CLSGlobals.Schrw_Neue = 255;
+                        CLSGlobals.Schrw_Neue = CLIFES_GLOBALS.SCHRW_NEUE_MAX;
                     }
                     Zeile = "Bereich";
                     RRLebenAlt = GetPPInt(
@@ -2478,7 +2479,7 @@ namespace CLS
                             CLSGlobals.RRDateititel,
                             255,
                             CLSGlobals.Klang_Dateiname.ToString());
-                        StringBuilder RRPfad = new StringBuilder(CLSGlobals.ProgOrdnerpfad, 256);
+                        StringBuilder RRPfad = new StringBuilder(CLSGlobals.ProgOrdnerpfad, CLIFES_GLOBALS.MAXDATEIL);
                         RRPfad.Append("\\Rechnen\\" + CLSGlobals.RRDateititel.ToString());
                         FileInfo Datei = new FileInfo(RRPfad.ToString());
                         if (!Datei.Exists)
@@ -2499,7 +2500,7 @@ namespace CLS
                                     CLSGlobals.Schrw_Neue - CLSGlobals.Schrw_Leben + 1)
                                     + CLSGlobals.Schrw_Leben
                                     - 1;
-                                if (CLSGlobals.RRIndex < 0 || CLSGlobals.RRIndex > 24)
+                                if (CLSGlobals.RRIndex < 0 || CLSGlobals.RRIndex > CLIFES_GLOBALS.MAXRRINDEX)
                                 {
                                     CLSGlobals.RRIndex = 0;
                                 }
@@ -2541,14 +2542,15 @@ namespace CLS
                     CLSGlobals.Farbmodus = GetPPInt(
                         Bereich,
                         Zeile,
-                        0x194,
+                        CLIFES_GLOBALS.IDD_GENERATION,
                         CLSGlobals.Klang_Dateiname.ToString());
-                    // Only 0x193 and 0x194 are accepted. Any other stored value becomes 0x193,
-                    // even though 0x194 is the default when the key is missing.
-                    if (CLSGlobals.Farbmodus != 0x193
-                        && CLSGlobals.Farbmodus != 0x194)
+                    // Only IDD_ZELLENALTER and IDD_GENERATION are accepted. Any other stored value
+                    // becomes IDD_ZELLENALTER, even though IDD_GENERATION is the default when the
+                    // key is missing.
+                    if (CLSGlobals.Farbmodus != CLIFES_GLOBALS.IDD_ZELLENALTER
+                        && CLSGlobals.Farbmodus != CLIFES_GLOBALS.IDD_GENERATION)
                     {
-                        CLSGlobals.Farbmodus = 0x193;
+                        CLSGlobals.Farbmodus = CLIFES_GLOBALS.IDD_ZELLENALTER;
                     }
                     Zeile = "Wechsel";
                     CLSGlobals.Farbwechsel = GetPPInt(
@@ -2632,7 +2634,7 @@ namespace CLS
                         Zeile,
                         1,
                         CLSGlobals.Klang_Dateiname.ToString());
-                    if (CLSGlobals.ClKlangtiefe < 0 || CLSGlobals.ClKlangtiefe > 99)
+                    if (CLSGlobals.ClKlangtiefe < 0 || CLSGlobals.ClKlangtiefe > CLIFES_GLOBALS.KLANGTIEFEDLG_UD_MAX)
                     {
                         CLSGlobals.ClKlangtiefe = 1;
                     }
@@ -2665,7 +2667,7 @@ namespace CLS
                     {
                         CLSGlobals.ClKlangthema -= 602;
                     }
-                    if (CLSGlobals.ClKlangthema < 0 || CLSGlobals.ClKlangthema > 4)
+                    if (CLSGlobals.ClKlangthema < 0 || CLSGlobals.ClKlangthema > CLIFES_GLOBALS.CLSKLANGTHEMEN)
                     {
                         CLSGlobals.ClKlangthema = 1;
                     }
@@ -2694,7 +2696,7 @@ namespace CLS
                         }
                         Zelle1++;
                         Zelle2++;
-                    } while (Zelle2 < 24);
+                    } while (Zelle2 < CLIFES_GLOBALS.CLSKLANGDATEIEN);
                 }
                 else // Klang-Datei soll geschaffen werden
                 {
@@ -2824,7 +2826,7 @@ namespace CLS
                         WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Klang_Dateiname.ToString());
                         Zelle1++;
                         Zelle2++;
-                    } while (Zelle2 < 24);
+                    } while (Zelle2 < CLIFES_GLOBALS.CLSKLANGDATEIEN);
                 }
                 if (KlangDateiFehler)
                 {
@@ -2971,7 +2973,7 @@ namespace CLS
                         Zelle1++;
                     }
                     Zelle2++;
-                } while (!(Zelle1 >= 259) && !(PalDateiFehler));
+                } while (!(Zelle1 >= CLIFES_GLOBALS.ZELLENFARBEN) && !(PalDateiFehler));
                 if (PalDateiFehler)
                 {
                     // Farbpalette wurde nicht gefunden

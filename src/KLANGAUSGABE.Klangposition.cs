@@ -86,7 +86,7 @@ namespace CLS {
                     // MatrixSpalten, and one column to the right. The result is a bit mask: 1
                     // down-left, 2 down, 4 down-right, 8 right.
                     if (CLSGlobals.Zellen_d > 2F) {
-                        if (CLSGlobals.Grafikmodus == 204 || CLSGlobals.Grafikmodus == 203) {
+                        if (CLSGlobals.Grafikmodus == CLIFES_GLOBALS.IDD_BEIDE_MODI || CLSGlobals.Grafikmodus == CLIFES_GLOBALS.IDD_LINIENFORM) {
                             // für Nachwehen
                             MatrixzellenRichtung = 0;
                             if ((CLifeS_KLANGAUSG.MatrixX[MatrixXIndex + (CLifeS_KLANGAUSG.MatrixSpalten) - 1] & 128) != 0) {

@@ -247,7 +247,7 @@ namespace CLS {
                     do {
                         i += 1;
                         CLSGlobals.DSound.Stop_Sound(i);
-                    } while (i < 24); // es können max. 24 Klänge gleichzeitig stattfinden, jeder unsichtbarem Kolonie wird ein Klang zugewiesen
+                    } while (i < CLIFES_GLOBALS.CLSKLANGDATEIEN); // es können max. 24 Klänge gleichzeitig stattfinden, jeder unsichtbarem Kolonie wird ein Klang zugewiesen
                     // Stopping sound output also ends the sweep, so Grafikklangposition stops
                     // advancing until ClKlangausgabe is set again elsewhere.
                     ClSounds_ist = 0;
@@ -289,9 +289,9 @@ namespace CLS {
             ZuhoererPos.Y = SoundPos.Y = (FensterPanelGr.Bottom - FensterPanelGr.Top) / 2;
             ZuhoererPos.Z = SoundPos.Z = Tiefe.Y / 2;
 
-            // In Grafikmodus 204 only the left half of the window is used. The start X is halved
-            // again, and the width handed to DirectSound is halved as well.
-            if (CLSGlobals.Grafikmodus == 204) {
+            // In Grafikmodus IDD_BEIDE_MODI only the left half of the window is used. The start X
+            // is halved again, and the width handed to DirectSound is halved as well.
+            if (CLSGlobals.Grafikmodus == CLIFES_GLOBALS.IDD_BEIDE_MODI) {
                 ZuhoererPos.X = SoundPos.X = SoundPos.X / 2;
 
                 FensterPanelGr.Width /= 2;  // linke Seite des schachbrettartigem Fensters
@@ -323,19 +323,19 @@ namespace CLS {
                 }
                 // Volume is set for every channel whether on or off, from ClSoundsLautstaerke
                 // indexed at zero, so that array needs at least 24 entries.
-                CLSGlobals.DSound.Klangstaerke(24, i, i, CLSGlobals.ClSoundsLautstaerke[i - 1]);
+                CLSGlobals.DSound.Klangstaerke(CLIFES_GLOBALS.CLSKLANGDATEIEN, i, i, CLSGlobals.ClSoundsLautstaerke[i - 1]);
                 if ((NeuStatus_DS & 0x1) == 0 && (OldStatus_DS & 0x1) != 0) {
                     CLSGlobals.DSound.Stop_Sound(i);
                 }
                 NeuStatus_DS = NeuStatus_DS >> 1;
                 OldStatus_DS = OldStatus_DS >> 1;
-            } while (i < 24);
+            } while (i < CLIFES_GLOBALS.CLSKLANGDATEIEN);
 
             // Must be stored only after the loop, because the loop compares against the old mask.
             ClSounds_ist = CLSGlobals.ClSounds;
 
             // The 3D buffers and the listener are given the room already scaled, and halved in
-            // Grafikmodus 204, so that positions set later in Grafikklang fall inside it.
+            // Grafikmodus IDD_BEIDE_MODI, so that positions set later in Grafikklang fall inside it.
             CLSGlobals.DSound.Set3DBuffer(true, FensterPanelGr,
                                       Tiefe,
                                       CLSGlobals.DSound.RefDS3DBuffer,
@@ -440,7 +440,7 @@ namespace CLS {
                         }
                         Sounds = Sounds >> 1;
                         ++i;
-                    } while (i < 24 && Sounds != 0);
+                    } while (i < CLIFES_GLOBALS.CLSKLANGDATEIEN && Sounds != 0);
                 } else {
                     // The listener gets the same fixed orientation as in Klangausgabe_Init.
                     CLSGlobals.DSound.Direct3D_Listener(4, ZblZwbl, 0, ZuhoererPos, SoundVelocity, Ohrenposition, Augenposition);
