@@ -322,10 +322,10 @@ namespace CLS
         {
             try
             {
-                string Palorder;
-                Palorder = CLSGlobals.ProgOrdnerpfad + "\\Paletten_Grafikliste";
+                string Palpfad;
+                Palpfad = CLSGlobals.ProgOrdnerpfad + "\\Paletten_Grafikliste";
                 DirectoryInfo Palordner;
-                Palordner = new DirectoryInfo(Palorder);
+                Palordner = new DirectoryInfo(Palpfad);
                 int Farbe;
                 int FarbNr;
                 int PalNr;
@@ -348,8 +348,8 @@ namespace CLS
                     for (PalNr = 0; PalNr < AnzPal; PalNr++)
                     {
                         string DateiX;
-                        DateiX = Path.Combine(Palorder, DateiinfoArray[PalNr].ToString());
-                        bool Fehler = true;
+                        DateiX = Path.Combine(Palpfad, DateiinfoArray[PalNr].ToString());
+                        bool DateiOK = true;
                         FarbNr = ZeilenNr = 0;
                         // Key FW0 goes to slot 0. FW1, FW2, ... go to slots 3..258, so 257 keys
                         // are read and slots 1 and 2 stay empty (default Color).
@@ -368,7 +368,7 @@ namespace CLS
                             DateiX = null;
                             if (Farbe == 1944175970)
                             {
-                                Fehler = false;
+                                DateiOK = false;
                             }
                             else
                             {
@@ -389,9 +389,9 @@ namespace CLS
                             }
                             FarbNr += 1;
                         } while (ZeilenNr < CLIFES_GLOBALS.ZELLENFARBEN);
-                        // Fehler is inverted: false means at least one key was missing. There is
+                        // DateiOK turns false when at least one key was missing. There is
                         // one message for each faulty file.
-                        if (!Fehler)
+                        if (!DateiOK)
                         {
                             // Farbpalette fehlerhaft!
                             MessageBox.Show(
@@ -1444,25 +1444,25 @@ namespace CLS
             int i;
             string Zahlstr;
             StringBuilder KeyString = new StringBuilder(102);
-            bool DateiFehler = true;
-            int RRLebenAlt = 0;
+            bool DateiOK = true;
+            int HzWert = 0;
             for (i = 0; i <= CLIFES_GLOBALS.MAXRRINDEX; i++)
             {
                 Zahlstr = "RR" + (i + 1).ToString();
                 // "123" is not a valid rule, so a missing key fails the parse.
                 GetPPString("Color LIFE", Zahlstr, "123", KeyString, CLIFES_GLOBALS.MAXRRTEXTL, RRDateiname.ToString());
-                // RRLebenAlt is used twice here only as scratch. This call checks the syntax and
+                // HzWert is used twice here only as scratch. This call checks the syntax and
                 // does not keep its result.
-                if (!RREingUmw(ref RRLebenAlt, ref RRLebenAlt, KeyString.ToString()))
+                if (!RREingUmw(ref HzWert, ref HzWert, KeyString.ToString()))
                 {
                     KeyString.Remove(0, KeyString.Length);
                     KeyString.Insert(0, "Leben Neue");
-                    DateiFehler = false;
+                    DateiOK = false;
                 }
                 RRAdr[i].Remove(0, RRAdr[i].Length);
                 RRAdr[i].Insert(0, KeyString.ToString());
             }
-            if (!(DateiFehler))
+            if (!(DateiOK))
             {
                 // Fehler in der Rechenregel-Datei gefunden: es werden die korrekten Regeln geladen.
                 MessageBox.Show(
@@ -1491,7 +1491,7 @@ namespace CLS
             bool fehler = false;
             // The ";" added at the end marks the end of the string for RRZahlUmw, so the last
             // number is followed by an accepted separator.
-            string RRZiffer = string.Copy(RRString) + ";";
+            string RRZiffer = RRString + ";";
 
             try
             {
@@ -1583,8 +1583,7 @@ namespace CLS
                 }
                 else
                 {
-                    int RRSetBit = 1;
-                    RRVs |= RRSetBit << RRNr;
+                    RRVs |= 1 << RRNr;
                 }
 
                 if (RRZiffer.Length > 0)
@@ -1635,8 +1634,7 @@ namespace CLS
             }
             do
             {
-                int RRsb = 1;
-                RRVs |= (RRsb << Startzahl);
+                RRVs |= 1 << Startzahl;
                 Startzahl++;
             }
             while (Startzahl <= Zahl);
@@ -1697,10 +1695,10 @@ namespace CLS
                     = CLSGlobals.RRDateititel.ToString();
                 int IndexRR = 0;
                 int IndexLS = 0;
-                bool LSFehler = true;
+                bool LSOK = true;
                 string Zahlstr;
                 StringBuilder KeyString = new StringBuilder(102);
-                int RRLebenAlt = 0;
+                int HzWert = 0;
                 if (RR_Laden)
                 {
                     RRLesen(
@@ -1723,7 +1721,7 @@ namespace CLS
                         KeyString.Insert(
                             0,
                             FormPrj1.TheaterGlobals.CLS_Ablauf_Dialog.Rechenregel_ComboBox.Items[IndexRR].ToString());
-                        if (RREingUmw(ref RRLebenAlt, ref RRLebenAlt, KeyString.ToString()))
+                        if (RREingUmw(ref HzWert, ref HzWert, KeyString.ToString()))
                         {
                             // Rechenregeln wird in RR.RR[i] gesichert
                             if (!WritePPString(
@@ -1738,7 +1736,7 @@ namespace CLS
                         }
                         else
                         {
-                            LSFehler = false;
+                            LSOK = false;
                         }
                         IndexRR++;
                     }
@@ -1753,7 +1751,7 @@ namespace CLS
                         MessageBoxIcon.Asterisk,
                         MessageBoxDefaultButton.Button1);
                 }
-                else if (!LSFehler)
+                else if (!LSOK)
                 {
                     if (RR_Laden)
                     {
@@ -1833,7 +1831,7 @@ namespace CLS
                 string Zeile = "RR";
                 StringBuilder KeyString = new StringBuilder(102);
                 StringBuilder KeyStr = new StringBuilder(10);
-                int RRLebenAlt = 0;
+                int HzWert = 0;
                 ALMEZO_THEATER FormPrj1 = CLSGlobals.ColorLIFESound.MdiParent as ALMEZO_THEATER;
                 // RRDatei +++++++++++++++++++++++++++++
                 if (Gen_Laden)
@@ -1884,7 +1882,7 @@ namespace CLS
                 else
                 {
                     // gesetzlichen Ausschluss bei fehlerhaftem Rechenregelstring beachten 
-                    if (RREingUmw(ref RRLebenAlt, ref RRLebenAlt, CLSGlobals.Gen_0_RR.ToString()))
+                    if (RREingUmw(ref HzWert, ref HzWert, CLSGlobals.Gen_0_RR.ToString()))
                     {
                         // Rechenregeln wird in RR.RR[i] gesichert
                         if (!WritePPString(
@@ -1938,12 +1936,12 @@ namespace CLS
                         CLSGlobals.Schrw_Neue = CLIFES_GLOBALS.SCHRW_NEUE_MAX;
                     }
                     Zeile = "Bereich";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                         Bereich,
                         Zeile,
                         0,
                         CLSGlobals.Gen_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.Schrw_Zufall = false;
                     }
@@ -1972,12 +1970,12 @@ namespace CLS
                         CLSGlobals.Gen_Ende = 1;
                     }
                     Zeile = "Nachfrage";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                            Bereich,
                            Zeile,
                            0,
                            CLSGlobals.Gen_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.Gen0_Nachfrage = false;
                     }
@@ -1986,12 +1984,12 @@ namespace CLS
                         CLSGlobals.Gen0_Nachfrage = true;
                     }
                     Zeile = "RRListe";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                            Bereich,
                            Zeile,
                            0,
                            CLSGlobals.Gen_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.ausRRListe = false;
                     }
@@ -2089,13 +2087,13 @@ namespace CLS
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.Schrw_Zufall)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Gen_Dateiname.ToString());
                     Zeile = "Wechsel";
                     KeyStr.Remove(0, KeyStr.Length);
@@ -2109,25 +2107,25 @@ namespace CLS
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.Gen0_Nachfrage)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Gen_Dateiname.ToString());
                     Zeile = "RRListe";
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.ausRRListe)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Gen_Dateiname.ToString());
                     if (CLSGlobals.ausRRListe)
                     {
@@ -2259,7 +2257,7 @@ namespace CLS
                 string Zeile = "RR";
                 StringBuilder KeyString = new StringBuilder(102);
                 StringBuilder KeyStr = new StringBuilder(10);
-                int RRLebenAlt = 0;
+                int HzWert = 0;
                 int Zelle1;
                 int Zelle2;
                 ALMEZO_THEATER FormPrj1 = CLSGlobals.ColorLIFESound.MdiParent as ALMEZO_THEATER;
@@ -2309,7 +2307,7 @@ namespace CLS
                 else
                 {
                     // gesetzlichen Ausschluss bei fehlerhaftem Rechenregelstring beachten 
-                    if (RREingUmw(ref RRLebenAlt, ref RRLebenAlt, CLSGlobals.Gen_0_RR.ToString()))
+                    if (RREingUmw(ref HzWert, ref HzWert, CLSGlobals.Gen_0_RR.ToString()))
                     {
                         // Rechenregeln wird in RR.RR[i] gesichert
                         if (!WritePPString(
@@ -2406,12 +2404,12 @@ namespace CLS
                         CLSGlobals.Schrw_Neue = CLIFES_GLOBALS.SCHRW_NEUE_MAX;
                     }
                     Zeile = "Bereich";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                         Bereich,
                         Zeile,
                         0,
                         CLSGlobals.Klang_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.Schrw_Zufall = false;
                     }
@@ -2440,12 +2438,12 @@ namespace CLS
                         CLSGlobals.Gen_Ende = 1;
                     }
                     Zeile = "Nachfrage";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                            Bereich,
                            Zeile,
                            0,
                            CLSGlobals.Klang_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.Gen0_Nachfrage = false;
                     }
@@ -2454,12 +2452,12 @@ namespace CLS
                         CLSGlobals.Gen0_Nachfrage = true;
                     }
                     Zeile = "RRListe";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                            Bereich,
                            Zeile,
                            0,
                            CLSGlobals.Klang_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.ausRRListe = false;
                     }
@@ -2605,12 +2603,12 @@ namespace CLS
                         CLSGlobals.ClKlangmodus = 1;
                     }
                     Zeile = "Musterausgabe";
-                    RRLebenAlt = GetPPInt(
+                    HzWert = GetPPInt(
                            Bereich,
                            Zeile,
                            1,
                            CLSGlobals.Klang_Dateiname.ToString());
-                    if (RRLebenAlt == 0)
+                    if (HzWert == 0)
                     {
                         CLSGlobals.Musterausgabe = false;
                     }
@@ -2712,13 +2710,13 @@ namespace CLS
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.Schrw_Zufall)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Klang_Dateiname.ToString());
                     Zeile = "Wechsel";
                     KeyStr.Remove(0, KeyStr.Length);
@@ -2732,25 +2730,25 @@ namespace CLS
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.Gen0_Nachfrage)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Klang_Dateiname.ToString());
                     Zeile = "RRListe";
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.ausRRListe)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Klang_Dateiname.ToString());
                     if (CLSGlobals.ausRRListe)
                     {
@@ -2788,13 +2786,13 @@ namespace CLS
                     KeyStr.Remove(0, KeyStr.Length);
                     if (CLSGlobals.Musterausgabe)
                     {
-                        RRLebenAlt = 1;
+                        HzWert = 1;
                     }
                     else
                     {
-                        RRLebenAlt = 0;
+                        HzWert = 0;
                     }
-                    KeyStr.Insert(0, RRLebenAlt.ToString());
+                    KeyStr.Insert(0, HzWert.ToString());
                     WritePPString(Bereich, Zeile, KeyStr, CLSGlobals.Klang_Dateiname.ToString());
                     Zeile = "Leerfeld";
                     KeyStr.Remove(0, KeyStr.Length);
@@ -2916,12 +2914,12 @@ namespace CLS
                 // The title shown is the path with the program folder removed.
                 CLSGlobals.Pal_Dateititel.Insert(0, CLSGlobals.Pal_Dateiname.ToString());
                 CLSGlobals.Pal_Dateititel.Replace(CLSGlobals.ProgOrdnerpfad, "");
-                ALMEZO_THEATER MainMenue = CLSGlobals.ColorLIFESound.MdiParent as ALMEZO_THEATER;
-                MainMenue.TheaterGlobals.CLS_Darstellung_Dialog.Palette_Label.Text
+                ALMEZO_THEATER FormPrj1 = CLSGlobals.ColorLIFESound.MdiParent as ALMEZO_THEATER;
+                FormPrj1.TheaterGlobals.CLS_Darstellung_Dialog.Palette_Label.Text
                     = CLSGlobals.Pal_Dateititel.ToString();
                 int Zelle1 = 0;
                 int Zelle2 = 0;
-                bool Fehler = true;
+                bool DateiOK = true;
                 int KeyInt;
                 string KeyString;
                 StringBuilder KeyStr = new StringBuilder(102);
@@ -2939,7 +2937,7 @@ namespace CLS
                         // Both leave the slot unchanged and mark the file as faulty.
                         if (KeyInt > 0xFFFFFF || KeyInt == -5)
                         {
-                            Fehler = false;
+                            DateiOK = false;
                         }
                         else
                         {
@@ -2984,7 +2982,7 @@ namespace CLS
                         MessageBoxIcon.Asterisk,
                         MessageBoxDefaultButton.Button1);
                 }
-                else if (!(Fehler))
+                else if (!(DateiOK))
                 {
                     // Farbpalette fehlerhaft wurde eingelesen
                     MessageBox.Show(
@@ -3018,11 +3016,11 @@ namespace CLS
 // originäres API: GetPrivateProfileString, nur wenn die Aktion auf Maschinen mit Win32 gerichtet ist
             StreamReader IniDat = null;
             int Platz = 0;
-            int Stringlen = 0;
+            int Keyplatz = 0;
             bool FoundApplic;
             bool FoundKey;
             int Zahl;
-            int ZahlLen = 0;
+            int Abschnittsende = 0;
             try
             {
                 if (Filename != null)
@@ -3048,16 +3046,16 @@ namespace CLS
                     // The key is only searched up to the next '[', so it stays inside its own
                     // section. The match is a plain substring, so a key that is the prefix of
                     // another key can match the wrong line.
-                    ZahlLen = Datei_Buffer.IndexOf("[", Platz + 1);
-                    if (ZahlLen > Platz)
+                    Abschnittsende = Datei_Buffer.IndexOf("[", Platz + 1);
+                    if (Abschnittsende > Platz)
                     {
-                        Stringlen = Datei_Buffer.IndexOf(KeyName, Platz, ZahlLen - Platz);
+                        Keyplatz = Datei_Buffer.IndexOf(KeyName, Platz, Abschnittsende - Platz);
                     }
                     else
                     {
-                        Stringlen = Datei_Buffer.IndexOf(KeyName, Platz);
+                        Keyplatz = Datei_Buffer.IndexOf(KeyName, Platz);
                     }
-                    if (Stringlen > 0)
+                    if (Keyplatz > 0)
                     {
                         FoundKey = true;
                     }
@@ -3065,16 +3063,16 @@ namespace CLS
                 KeyString.Remove(0, KeyString.Length);
                 if (FoundApplic && FoundKey != false)
                 {
-                    Stringlen = Stringlen + KeyName.Length + 1;
-                    for (Zahl = 0; Zahl < Buffersize; Zahl++, Stringlen++)
+                    Keyplatz = Keyplatz + KeyName.Length + 1;
+                    for (Zahl = 0; Zahl < Buffersize; Zahl++, Keyplatz++)
                     {
-                        if (Stringlen >= Datei_Buffer.Length
-                            || Datei_Buffer[Stringlen] == '\n'
-                            || Datei_Buffer[Stringlen] == '\r')
+                        if (Keyplatz >= Datei_Buffer.Length
+                            || Datei_Buffer[Keyplatz] == '\n'
+                            || Datei_Buffer[Keyplatz] == '\r')
                         {
                             break;
                         }
-                        KeyString.Insert(Zahl, Datei_Buffer[Stringlen].ToString());
+                        KeyString.Insert(Zahl, Datei_Buffer[Keyplatz].ToString());
                     }
                 }
                 else
@@ -3129,8 +3127,7 @@ namespace CLS
                 else
                 {
                     // läßt den Scanner ohne ex prima scanen
-                    string Mat8 = defaultBuf.ToString().Trim();
-                    return Convert.ToInt32(Mat8);
+                    return Convert.ToInt32(defaultBuf.ToString().Trim());
                 }
             }
             catch
@@ -3150,7 +3147,7 @@ namespace CLS
             StreamReader IniDat = null;
             StreamWriter IniDatWr = null;
             int Platz = 0;
-            int Comment = 0;
+            int Abschnittsende = 0;
             int Platz2 = 0;
             bool fApplicFound = false;
             bool fKeyFound = false;
@@ -3178,10 +3175,10 @@ namespace CLS
                 }
                 if (fApplicFound)
                 {
-                    Comment = Dateipuffer.IndexOf("[", Platz + 1);
-                    if (Comment > Platz)
+                    Abschnittsende = Dateipuffer.IndexOf("[", Platz + 1);
+                    if (Abschnittsende > Platz)
                     {
-                        Platz2 = Dateipuffer.IndexOf(KeyName, Platz, Comment - Platz);
+                        Platz2 = Dateipuffer.IndexOf(KeyName, Platz, Abschnittsende - Platz);
                     }
                     else
                     {
@@ -3200,10 +3197,10 @@ namespace CLS
                 else if (fApplicFound && !fKeyFound)
                 {
                     // Application gefunden, Key nicht gefunden
-                    if (Comment > Platz)
+                    if (Abschnittsende > Platz)
                     {
                         // wenigstens eine Kommentarklammer ist angeführt
-                        Platz2 = Comment - 1;
+                        Platz2 = Abschnittsende - 1;
                     }
                     else
                     {
@@ -3335,8 +3332,8 @@ namespace CLS
             R8 = ((int)(R8 * Faktor) << 16) & 0xFF0000;
             G8 = ((int)(G8 * Faktor) << 8) & 0xFF00;
             B8 = (int)(B8 * Faktor) & 0xFF;
-            int MaulCol = A8 | R8 | G8 | B8;
-            return System.Drawing.Color.FromArgb(MaulCol);
+            int MulCol = A8 | R8 | G8 | B8;
+            return System.Drawing.Color.FromArgb(MulCol);
         }
 
         /// <summary>
@@ -3350,15 +3347,15 @@ namespace CLS
                 return Color1;
             }
             // ergibt Wert im Bereich von 0x00 bis 0xFF
-            int A2 = Color1.A << 24;
+            int A8 = Color1.A << 24;
             int R8 = Color1.R;
             int G8 = Color1.G;
             int B8 = Color1.B;
             R8 = ((int)(R8 / Divisor) << 16) & 0xFF0000;
             G8 = ((int)(G8 / Divisor) << 8) & 0xFF00;
             B8 = (int)((B8 / Divisor)) & 0xFF;
-            int MaulCol = A2 | R8 | G8 | B8;
-            return System.Drawing.Color.FromArgb(MaulCol);
+            int DivCol = A8 | R8 | G8 | B8;
+            return System.Drawing.Color.FromArgb(DivCol);
         }
 
         /// <summary>

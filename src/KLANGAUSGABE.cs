@@ -358,9 +358,6 @@ namespace CLS {
         /// Grafikklang, d.h., die Klangausgabe anhand der Grafik.
         /// </summary>
         protected void Grafikklang() {
-            // Passed on as an empty point to Direct3D_Listener.
-            Point ZblZwbl = Point.Empty;
-
             Point3D SoundVelocity;
             Point3D Ohrenposition = new Point3D(0, 0, 1);
             Point3D Augenposition = new Point3D(0, 1, 0);
@@ -443,7 +440,7 @@ namespace CLS {
                     } while (i < CLIFES_GLOBALS.CLSKLANGDATEIEN && Sounds != 0);
                 } else {
                     // The listener gets the same fixed orientation as in Klangausgabe_Init.
-                    CLSGlobals.DSound.Direct3D_Listener(4, ZblZwbl, 0, ZuhoererPos, SoundVelocity, Ohrenposition, Augenposition);
+                    CLSGlobals.DSound.Direct3D_Listener(4, Point.Empty, 0, ZuhoererPos, SoundVelocity, Ohrenposition, Augenposition);
                 }
                 CLifeS_KLANGAUSG.Neue_Positionen = true;
             }
