@@ -8,7 +8,7 @@ using Xunit;
 namespace CLS.Tests
 {
     /// <summary>
-    /// J8 rules and rule files, J9 designs, J10 sound settings, J12 palettes.
+    /// Rules and rule files, designs, sound settings and palettes.
     /// </summary>
     public class Datei_Test : Fenster_Test
     {

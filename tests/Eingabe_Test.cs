@@ -7,7 +7,7 @@ using Xunit;
 namespace CLS.Tests
 {
     /// <summary>
-    /// J2 generation-0 input and J4 pause, continue and the input menu items.
+    /// Generation-0 input, pause, continue and the input menu items.
     /// </summary>
     public class Eingabe_Test : Fenster_Test
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace CLS.Tests
 {
     /// <summary>
-    /// J11 the sound sweep over the living cells, through the stand-in's printed record.
+    /// The sound sweep over the living cells, through the stand-in's printed record.
     /// </summary>
     public class Klang_Test : Fenster_Test
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace CLS.Tests
 {
     /// <summary>
-    /// J3 the run, J5 scrolling, J6 cell sizes, J7 the display forms.
+    /// The run, scrolling, cell sizes and the display forms.
     /// </summary>
     public class Lauf_Test : Fenster_Test
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace CLS.Tests
 {
     /// <summary>
-    /// J1 start and J13 the public colour calls.
+    /// Start and the public colour calls.
     /// </summary>
     public class Start_Test : Fenster_Test
     {
