@@ -14,30 +14,30 @@ namespace CLS
         public const int MAXNACHBARN = 8;
         public const int MAXRRINDEX = 24;
         public const int MAXRRTEXTL = 100;
-        public const int MAXDATEIL = 0x100;
+        public const int MAXDATEIL = 256;
         public const int ZELLEN_D_MAX = 30;
         public const int ZELLEN_D_MIN = 8;
         public const int Z_D_ANZ_EINF = 40;
-        public const int Z_D_ANZ_DEZI = 0x43;
+        public const int Z_D_ANZ_DEZI = 67;
         public const int Z_DMIN = -10;
         public const int ZELLEN_D_DEZ = 4;
         public const int ZD_LINIENFORM_MIN = 2;
-        public const int RRDLG_UD_MAX = 0x3e8;
-        public const int GESTDLG_UD_MAX = 0x3e8;
-        public const int SCHRW_LEBEN_MAX = 0x1ff;
-        public const int SCHRW_NEUE_MAX = 0xff;
+        public const int RRDLG_UD_MAX = 1000;
+        public const int GESTDLG_UD_MAX = 1000;
+        public const int SCHRW_LEBEN_MAX = 511;
+        public const int SCHRW_NEUE_MAX = 255;
         public const int GEN_0_KOORDMAX = 100;
-        public const int FARBWECHSELMAX = 0x20;
+        public const int FARBWECHSELMAX = 32;
         public const int FARBWECHSELANF = 1;
-        public const int FARBSCHRWMAX = 0x11;
+        public const int FARBSCHRWMAX = 17;
         public const int FARBSCHRWANF = -4;
-        public const int BLINKERZEIT = 0x3e8;
+        public const int BLINKERZEIT = 1000;
         public const int CLTRACKMINX = 140;
         public const int CLTRACKMINY = 220;
-        public const int CLJOYTHRESHOLD = 0x20;
+        public const int CLJOYTHRESHOLD = 32;
         public const int ZELLFARBANF = 3;
-        public const int ZELLENFARBEN = 0x103;
-        public const int FARBANZAHLMAX = 0x100;
+        public const int ZELLENFARBEN = 259;
+        public const int FARBANZAHLMAX = 256;
         public const int ZUSATZGROESSE = 15;
         public const int RBMIN = 3;
         public const int RBMAX = 2;
@@ -45,13 +45,13 @@ namespace CLS
         public const int TEXTABSTANDX = 4;
         public const int TEXTABSTANDY = 2;
         public const int CLSKLANGTHEMEN = 4;
-        public const int CLSKLANGDATEIEN = 0x18;
-        public const int KLANGTIEFEDLG_UD_MAX = 0x63;
+        public const int CLSKLANGDATEIEN = 24;
+        public const int KLANGTIEFEDLG_UD_MAX = 99;
         public const int SLIDERRANGEMIN_LAUTST = -100;
-        public const int SLIDERRANGEMAX_TAKTVAR = 0x3e8;
-        public const int IDD_ZELLENFORM = 0xca;
-        public const int IDD_LINIENFORM = 0xcb;
-        public const int IDD_BEIDE_MODI = 0xcc;
+        public const int SLIDERRANGEMAX_TAKTVAR = 1000;
+        public const int IDD_ZELLENFORM = 202;
+        public const int IDD_LINIENFORM = 203;
+        public const int IDD_BEIDE_MODI = 204;
         public const int IDD_WEISS = 0;
         public const int IDD_GRUEN = 1;
         public const int IDD_HELLGRAU = 2;
@@ -61,11 +61,11 @@ namespace CLS
         public const int IDD_ZSPAL2 = 6;
         public const int IDD_ZSPAL3 = 7;
         public const int IDD_ZSPAL4 = 8;
-        public const int IDD_ZELLENALTER = 0x193;
-        public const int IDD_GENERATION = 0x194;
+        public const int IDD_ZELLENALTER = 403;
+        public const int IDD_GENERATION = 404;
         public const int IDH_GRUNDFARBENDIALOG = 300;
-        public const int IDH_HINTERGRUNDDIALOG = 0x131;
-        public const int IDH_PALETTENDIALOG = 0x136;
+        public const int IDH_HINTERGRUNDDIALOG = 305;
+        public const int IDH_PALETTENDIALOG = 310;
         public BASIS_GLOBALS BGlobals;
         public COLORLIFESOUND ColorLIFESound;
         public int[] CLSBACKBUFFERANZ = new int[CLSKLANGDATEIEN];
@@ -424,7 +424,7 @@ namespace CLS
         /// stored as -n, for example 0.125 pairs with -8. Whole sizes carry larger values, for
         /// example 16 pairs with 20.
         /// </summary>
-        public readonly int[] ZPGR_EINF = new int[] { -10, -9, -8, -7, -6, -5, -4, -3, -2, 1, 2, 3, 5, 6, 7, 8, 10, 11, 12, 13, 15, 0x10, 0x11, 0x12, 20, 0x15, 0x16, 0x17, 0x19, 0x1a, 0x1b, 0x1c, 30, 0x1f, 0x20, 0x21, 0x23, 0x24, 0x25, 0x26 };
+        public readonly int[] ZPGR_EINF = new int[] { -10, -9, -8, -7, -6, -5, -4, -3, -2, 1, 2, 3, 5, 6, 7, 8, 10, 11, 12, 13, 15, 16, 17, 18, 20, 21, 22, 23, 25, 26, 27, 28, 30, 31, 32, 33, 35, 36, 37, 38 };
 
         /// <summary>
         /// These are the same 40 sizes as Z_D_EINF, rounded to three decimals for display in the
@@ -433,7 +433,7 @@ namespace CLS
         public readonly float[] EDITANZ_EINF = new float[] { 0.1f, 0.111f, 0.125f, 0.143f, 0.167f, 0.2f, 0.25f, 0.333f, 0.5f, 1f, 2f, 3f, 4f, 5f, 6f, 7f, 8f, 9f, 10f, 11f, 12f, 13f, 14f, 15f, 16f, 17f, 18f, 19f, 20f, 21f, 22f, 23f, 24f, 25f, 26f, 27f, 28f, 29f, 30f, 31f };
 
         /// <summary>
-        /// These are the 67 cell sizes (Z_D_ANZ_DEZI, 0x43) for decimal mode. The steps are 0.1
+        /// These are the 67 cell sizes (Z_D_ANZ_DEZI) for decimal mode. The steps are 0.1
         /// between 0.5 and 3, 0.2 between 3 and 4, and 1 from 4 to 31.
         /// </summary>
         public readonly float[] Z_D_DEZI = new float[] { 0.1f, 0.11111111f, 0.125f, 0.14285715f, 0.16666667f, 0.2f, 0.25f, 0.33333334f, 0.4167f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f, 1.6f, 1.7f, 1.8f, 1.9f, 2f, 2.1f, 2.2f, 2.3f, 2.4f, 2.5f, 2.6f, 2.7f, 2.8f, 2.9f, 3f, 3.2f, 3.4f, 3.6f, 3.8f, 4f, 5f, 6f, 7f, 8f, 9f, 10f, 11f, 12f, 13f, 14f, 15f, 16f, 17f, 18f, 19f, 20f, 21f, 22f, 23f, 24f, 25f, 26f, 27f, 28f, 29f, 30f, 31f };
@@ -445,9 +445,9 @@ namespace CLS
         public readonly int[] ZPGR_DEZI = new int[] { 
             -10, -9, -8, -7, -6, -5, -4, -3, -2, -2, -1, -1, -1, -1, 1, 1, 
             1, 1, 1, 1, 1, 1, 1, 1, 2, 3, 3, 3, 3, 3, 3, 3, 
-            3, 3, 3, 4, 4, 4, 4, 5, 6, 7, 8, 10, 11, 12, 13, 15, 0x10, 0x11, 
-            0x12, 20, 0x15, 0x16, 0x17, 0x19, 0x1a, 0x1b, 0x1c, 30, 0x1f, 0x20, 0x21, 0x23, 0x24, 0x25, 
-            0x26
+            3, 3, 3, 4, 4, 4, 4, 5, 6, 7, 8, 10, 11, 12, 13, 15, 16, 17, 
+            18, 20, 21, 22, 23, 25, 26, 27, 28, 30, 31, 32, 33, 35, 36, 37, 
+            38
          };
 
         /// <summary>
@@ -463,10 +463,10 @@ namespace CLS
         public int[] LAUTSTAERKE_TABELLE = new int[] { 0, -90, -200, -300, -450, -600, -800, -1050, -1400, -2000, -3100 };
 
         /// <summary>
-        /// There are 11 steps that pair with the volume table, running from 0 up to 15000 (0x3a98).
+        /// There are 11 steps that pair with the volume table, running from 0 up to 15000.
         /// SLIDERRANGEMAX_TAKTVAR is 1000.
         /// </summary>
-        public int[] TAKTVAR_TABELLE = new int[] { 0, 100, 200, 300, 400, 500, 800, 0x578, 0x9c4, 0x1388, 0x3a98 };
+        public int[] TAKTVAR_TABELLE = new int[] { 0, 100, 200, 300, 400, 500, 800, 1400, 2500, 5000, 15000 };
 
         /// <summary>
         /// Each palette has ZELLENFARBEN (259) slots. Entries not set in the constructor
@@ -495,64 +495,64 @@ namespace CLS
         private Color SPuffer = Color.Empty;
 
         /// <summary>
-        /// Each rule text has room for 0x66 = 102 characters, just above MAXRRTEXTL (100). The text
+        /// Each rule text has room for 102 characters, just above MAXRRTEXTL (100). The text
         /// before ';' holds the survival ("Leben") and birth ("Neue") neighbour counts, and the
         /// text after it is a description.
         /// </summary>
-        public StringBuilder RR1 = new StringBuilder("Leben 2,3 Neue 3                      ;Standard RR für 16 Farben", 0x66);
+        public StringBuilder RR1 = new StringBuilder("Leben 2,3 Neue 3                      ;Standard RR für 16 Farben", 102);
 
-        public StringBuilder RR2 = new StringBuilder("Leben2,3 Neue3,4                     ;meist karoförmige Muster. Gut für Linienform mit 16 Farben", 0x66);
+        public StringBuilder RR2 = new StringBuilder("Leben2,3 Neue3,4                     ;meist karoförmige Muster. Gut für Linienform mit 16 Farben", 102);
 
-        public StringBuilder RR3 = new StringBuilder("Leben1-3 Neue3                        ;schöne Muster für beide Ausgabeformen mit 16 Farben", 0x66);
+        public StringBuilder RR3 = new StringBuilder("Leben1-3 Neue3                        ;schöne Muster für beide Ausgabeformen mit 16 Farben", 102);
 
-        public StringBuilder RR4 = new StringBuilder("Leben2,3,6 Neue3                     ;längere Abläufe als bei der Standard RR für 16 Farben", 0x66);
+        public StringBuilder RR4 = new StringBuilder("Leben2,3,6 Neue3                     ;längere Abläufe als bei der Standard RR für 16 Farben", 102);
 
-        public StringBuilder RR5 = new StringBuilder("Leben1,3,5,7 Neue1,3,5,7        ;das Eingabemuster bleibt in anderer Umgebung erhalten", 0x66);
+        public StringBuilder RR5 = new StringBuilder("Leben1,3,5,7 Neue1,3,5,7        ;das Eingabemuster bleibt in anderer Umgebung erhalten", 102);
 
-        public StringBuilder RR6 = new StringBuilder("Leben2-5 Neue1-3                    ;Raummuster 1", 0x66);
+        public StringBuilder RR6 = new StringBuilder("Leben2-5 Neue1-3                    ;Raummuster 1", 102);
 
-        public StringBuilder RR7 = new StringBuilder("Leben1,2,4-6 Neue1-3              ;Raummuster 2", 0x66);
+        public StringBuilder RR7 = new StringBuilder("Leben1,2,4-6 Neue1-3              ;Raummuster 2", 102);
 
-        public StringBuilder RR8 = new StringBuilder("Leben1-5 Neue1                        ;Mosaikmuster 1", 0x66);
+        public StringBuilder RR8 = new StringBuilder("Leben1-5 Neue1                        ;Mosaikmuster 1", 102);
 
-        public StringBuilder RR9 = new StringBuilder("Leben2-4,6-8 Neue1,2              ;Mosaikmuster 2", 0x66);
+        public StringBuilder RR9 = new StringBuilder("Leben2-4,6-8 Neue1,2              ;Mosaikmuster 2", 102);
 
-        public StringBuilder RR10 = new StringBuilder("Leben5-8 Neue2-5                    ;geometrische Formen", 0x66);
+        public StringBuilder RR10 = new StringBuilder("Leben5-8 Neue2-5                    ;geometrische Formen", 102);
 
-        public StringBuilder RR11 = new StringBuilder("Leben2-6 Neue3                        ;Schmetterlingsmuster 1", 0x66);
+        public StringBuilder RR11 = new StringBuilder("Leben2-6 Neue3                        ;Schmetterlingsmuster 1", 102);
 
-        public StringBuilder RR12 = new StringBuilder("Leben1-5 Neue3                        ;Schmetterlingsmuster 2", 0x66);
+        public StringBuilder RR12 = new StringBuilder("Leben1-5 Neue3                        ;Schmetterlingsmuster 2", 102);
 
-        public StringBuilder RR13 = new StringBuilder("Leben2-8 Neue3,4                     ;Achtecke 1", 0x66);
+        public StringBuilder RR13 = new StringBuilder("Leben2-8 Neue3,4                     ;Achtecke 1", 102);
 
-        public StringBuilder RR14 = new StringBuilder("Leben2-5 Neue3,4,8                 ;Achtecke 2", 0x66);
+        public StringBuilder RR14 = new StringBuilder("Leben2-5 Neue3,4,8                 ;Achtecke 2", 102);
 
-        public StringBuilder RR15 = new StringBuilder("Leben3-4,6-8 Neue1-3,5,7-8   ;quadratische Kunstmuster", 0x66);
+        public StringBuilder RR15 = new StringBuilder("Leben3-4,6-8 Neue1-3,5,7-8   ;quadratische Kunstmuster", 102);
 
-        public StringBuilder RR16 = new StringBuilder("Leben3-4,6-8 Neue1-2,4-8      ;instabile Raummuster", 0x66);
+        public StringBuilder RR16 = new StringBuilder("Leben3-4,6-8 Neue1-2,4-8      ;instabile Raummuster", 102);
 
-        public StringBuilder RR17 = new StringBuilder("Leben5-8 Neue1-3,5                 ;kunstvolle Raummuster", 0x66);
+        public StringBuilder RR17 = new StringBuilder("Leben5-8 Neue1-3,5                 ;kunstvolle Raummuster", 102);
 
         /// <summary>
         /// Slots 18 to 25 start as empty rule templates.
         /// </summary>
-        public StringBuilder RR18 = new StringBuilder("Leben Neue           ;Platz für Ihre neuen Rechenregeln", 0x66);
+        public StringBuilder RR18 = new StringBuilder("Leben Neue           ;Platz für Ihre neuen Rechenregeln", 102);
 
-        public StringBuilder RR19 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR19 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder RR20 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR20 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder RR21 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR21 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder RR22 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR22 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder RR23 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR23 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder RR24 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR24 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder RR25 = new StringBuilder("Leben Neue", 0x66);
+        public StringBuilder RR25 = new StringBuilder("Leben Neue", 102);
 
-        public StringBuilder Gen_0_RR = new StringBuilder("Leben 2,3 Neue 3", 0x66);
+        public StringBuilder Gen_0_RR = new StringBuilder("Leben 2,3 Neue 3", 102);
 
         /// <summary>
         /// This holds references to RR1..RR25, so editing RR1 through RRAdr[0] changes the same
@@ -630,13 +630,13 @@ namespace CLS
             this.Grafikmodus = IDD_ZELLENFORM;
             this.ZPGrkleiner1 = false;
             this.Dezimaler_Z_d = false;
-            // Index 24 (0x18) in Z_D_EINF gives a cell size of 16. ZPGR_EINF[24] gives ZPGr = 20.
-            this.Z_d_Einf_Index = 0x18;
+            // Index 24 in Z_D_EINF gives a cell size of 16. ZPGR_EINF[24] gives ZPGr = 20.
+            this.Z_d_Einf_Index = 24;
             // Z_d_Einf_Index must be set before this line, because both Zellen_d and ZPGr are read
             // from the tables at that index.
             this.Zellen_d = this.Z_D_EINF[this.Z_d_Einf_Index];
-            // Index 47 (0x2f) in Z_D_DEZI is 12.
-            this.Z_d_Dezi_Index = 0x2f;
+            // Index 47 in Z_D_DEZI is 12.
+            this.Z_d_Dezi_Index = 47;
             // The cast truncates the size, so 16.0 becomes 16 and a fractional size would become
             // 0.
             this.Z_dDef = (int) this.Zellen_d;
@@ -647,7 +647,7 @@ namespace CLS
             // those colours still show.
             this.PalettenListenIndex = 2;
             this.Farbmodus = IDD_ZELLENALTER;
-            this.Farbanzahl = 0x10;
+            this.Farbanzahl = 16;
             this.eine_Grundfarbe = false;
             this.Grundfarben_fortlaufend = false;
             // The colour steps start at their lower bound; the range reaches up to FARBSCHRWMAX.
@@ -866,15 +866,15 @@ namespace CLS
             this.RRAdr[13] = this.RR14;
             this.RRAdr[14] = this.RR15;
             this.RRAdr[15] = this.RR16;
-            this.RRAdr[0x10] = this.RR17;
-            this.RRAdr[0x11] = this.RR18;
-            this.RRAdr[0x12] = this.RR19;
-            this.RRAdr[0x13] = this.RR20;
-            this.RRAdr[0x14] = this.RR21;
-            this.RRAdr[0x15] = this.RR22;
-            this.RRAdr[0x16] = this.RR23;
-            this.RRAdr[0x17] = this.RR24;
-            this.RRAdr[0x18] = this.RR25;
+            this.RRAdr[16] = this.RR17;
+            this.RRAdr[17] = this.RR18;
+            this.RRAdr[18] = this.RR19;
+            this.RRAdr[19] = this.RR20;
+            this.RRAdr[20] = this.RR21;
+            this.RRAdr[21] = this.RR22;
+            this.RRAdr[22] = this.RR23;
+            this.RRAdr[23] = this.RR24;
+            this.RRAdr[24] = this.RR25;
             // The loop runs to MAXRRINDEX inclusive and covers all 25 slots. It must stay after
             // RRAdr is filled, or ToString would be called on null.
             for (int i = 0; i <= MAXRRINDEX; i++)

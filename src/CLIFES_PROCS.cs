@@ -3099,7 +3099,7 @@ namespace CLS
 
         /// <summary>
         /// Reads an integer through GetPPString. The sentinel default tells a missing key apart
-        /// from a stored value. The value is limited to 0x14 (20) characters, and text that is not
+        /// from a stored value. The value is limited to 20 characters, and text that is not
         /// a number returns DefRetVal.
         /// </summary>
         private int GetPPInt(
@@ -3118,7 +3118,7 @@ namespace CLS
                     KeyName,
                     IntStringDef,
                     defaultBuf,
-                    0x14,
+                    20,
                     Filename);
                 if (defaultBuf.ToString() == IntStringDef)
                 {
