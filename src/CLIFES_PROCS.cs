@@ -340,9 +340,9 @@ namespace CLS
                     AnzPal = DateiinfoArray.GetLength(0);
                     CLSGlobals.ZPal_Palettenordner =
                         new System.Drawing.Color[AnzPal][];
-                    for (Farbe = 0; Farbe < AnzPal; Farbe++)
+                    for (PalNr = 0; PalNr < AnzPal; PalNr++)
                     {
-                        CLSGlobals.ZPal_Palettenordner[Farbe] =
+                        CLSGlobals.ZPal_Palettenordner[PalNr] =
                             new System.Drawing.Color[CLIFES_GLOBALS.ZELLENFARBEN];
                     }
                     for (PalNr = 0; PalNr < AnzPal; PalNr++)

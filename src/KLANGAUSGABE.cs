@@ -87,7 +87,7 @@ namespace CLS {
         int ClSounds_ist;
 
         /// <summary>
-        /// Anzahl der abgespielten Klangdateien im Klangtheams.
+        /// Anzahl der abgespielten Klangdateien im Klangthema.
         /// </summary>
         int ClKlangthema_ist;
 
@@ -132,7 +132,7 @@ namespace CLS {
         int i_a_ZeilenAnz;
 
         /// <summary>
-        /// Überfahrrichtung: der Klang beginnt bei 'false' rechts, bei 'true' links, wirkt aber nur bei 'ClKalngmodus==4 || 5'.
+        /// Überfahrrichtung: der Klang beginnt bei 'false' rechts, bei 'true' links, wirkt aber nur bei 'ClKlangmodus==4 || 5'.
         /// </summary>
         bool links_rechts;
 
